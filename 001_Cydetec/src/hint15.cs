@@ -1,0 +1,13 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Chapter 15 hint: always the same single line.
+/// </summary>
+public class hint15 : MenuScript
+{
+    public IEnumerator Run()
+    {
+        yield return Dialogue("hint0-0", CharacterName.Goku, Face.NormalL);
+    }
+}
