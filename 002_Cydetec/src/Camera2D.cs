@@ -146,7 +146,7 @@ namespace Cydetec
             BitArray bf = new BitArray(32);
             // Each camera's mask is ORed into one set of used layers.
             foreach (Camera2D c in UnityEngine.Object.FindObjectsOfType(typeof(Camera2D)))
-                bf.Or(c.cullingMask);
+                bf.Or(new BitArray(new[] { c.cullingMask }));
 
             for (int i = FreeLayer; i < 32; i++)
                 if (!bf[i]) return i;

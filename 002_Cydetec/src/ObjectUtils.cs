@@ -59,7 +59,7 @@ namespace Cydetec
         /// Child renderer bounds are measured relative to each child's own position and merged with
         /// a 1 by 1 rectangle at the origin, so the result always contains that rectangle.
         /// </summary>
-        public static Rect GetRendererRect(GameObject obj)
+        public static Rect GetRendererRect(this GameObject obj)
         {
             Rect rect = new Rect(0, 0, 1, 1);
 

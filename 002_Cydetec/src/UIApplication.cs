@@ -172,6 +172,7 @@ namespace Cydetec {
 			InputDevice.Up += OnUp;
 			InputDevice.Pressing += OnPressing;
 			InputDevice.BackKey += OnBackKey;
+			InputDevice.Pinch += OnPinch;
 		}
 
 		List<UIView> SortedViewers {

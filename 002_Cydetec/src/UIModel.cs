@@ -14,7 +14,7 @@ namespace Cydetec
 		/// <param name="path">表示するGameObjectのパス</param>
 		public static UIModel CreateModel (string path, float x, float y, float z)
 		{
-			GameObject model = (GameObject)UnityEngine.Object.Instantiate (CydetecResources.Load (path));
+			GameObject model = (GameObject)UnityEngine.Object.Instantiate ((UnityEngine.Object)CydetecResources.Load (path));
 			UIModel uiModel = model.AddComponent<UIModel> ();
 			uiModel.SetPosition(x, y, z);
 			// Every model is rotated 180 degrees about z on creation.

@@ -8,7 +8,11 @@ namespace Cydetec {
 		public enum ScreenStatus {
 			Update,
 			FadeIn,
-			FadeOut
+			FadeOut,
+			// From the start of ConnectLevel until PrevLevel returns to this screen.
+			Closed,
+			// The fade-in.
+			Opening = FadeIn
 		};
 
 		public static readonly Color DefaultFadeColor = Color.black;
@@ -62,7 +66,7 @@ namespace Cydetec {
 		protected override void RunView() {
 			// While fading in, neither the panel nor the screen updates; during fade-out both keep
 			// running.
-			if (this.Status == ScreenStatus.Update || this.Status == ScreenStatus.FadeOut) {
+			if (this.Status != ScreenStatus.FadeIn) {
 				base.RunView ();
 				this.UpdateScreen ();
 			}
@@ -113,7 +117,7 @@ namespace Cydetec {
 
 		public void ConnectLevel(UIScreen screen, float time) {
 			InputDevice.Enabled = false;
-			StartFade(ScreenStatus.FadeOut, 0.0f, time, delegate() {
+			StartFade(ScreenStatus.Closed, 0.0f, time, delegate() {
 				this.Active = false;
 				this.SuspendScreen ();
 				// This screen is only deactivated and suspended, so PrevLevel can return to it
@@ -178,6 +182,7 @@ namespace Cydetec {
 				// runs RestartScreen after its fade-in.
 				screen.Active = true;
 				screen.Next = null;
+				screen.Status = ScreenStatus.Update;
 				screen.ResumeScreen();
 				screen.SetNextState(time, false, screen.RestartScreen);
 			} );
@@ -204,10 +209,10 @@ namespace Cydetec {
 				camera.clearFlags = CameraClearFlags.Nothing;
 				Status = state;
 				UIView effect = SetFadeEffect(state, delay, time, delegate() {
-					// The switch runs first, then the status returns to Update, then the fade
-					// camera is destroyed.
+					// The switch runs first, then the status returns to Update (a connected screen
+					// stays Closed), then the fade camera is destroyed.
 					changed();
-					this.Status = ScreenStatus.Update;
+					if (state != ScreenStatus.Closed) this.Status = ScreenStatus.Update;
 					camera.Destroy();
 				} );
 				effect.SetCameraWithChildren(camera, layer);

@@ -1,0 +1,93 @@
+using System.Linq;
+using Cydetec;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Framework {
+	public class MeshTests {
+		public MeshTests() {
+			TestSetup.Start();
+		}
+
+		static Vector3[] Vertices(Component c) {
+			return c.GetComponent<MeshFilter>().sharedMesh.vertices;
+		}
+
+		[Fact]
+		public void LabelIsAsLargeAsItsCharacters() {
+			// Latin characters are half as wide as the font size, others as wide.
+			UILabel label = UILabel.CreateLabelView("ab", 100, 100, 0, 20);
+			Assert.Equal(20, label.GetWidth());
+			Assert.Equal(new Rect(-10, -10, 20, 20), label.ColliderRect);
+			label.Text = "あい\nabc";
+			label.SetLineSpacing(1.5f);
+			Assert.Equal(40, label.GetWidth());
+			// Two lines of 20 at a spacing of 1.5, centred.
+			Assert.Equal(new Vector3(-20, -30, 0), Vertices(label.GetComponentInChildren<FontText>())[0]);
+		}
+
+		[Fact]
+		public void ImageTakesItsAtlasCellAndAnchor() {
+			Material material = ImageResources.MaterialWithColor;
+			material.mainTexture = new Texture2D(256, 128);
+			Image image = Image.CreateImage(material, 0, 0, 0, new Rect(64, 32, 64, 32));
+			Assert.Equal(new Vector2(64, 32), image.Size);
+			Assert.Equal(new Vector3(-32, -16, 0), Vertices(image)[0]);
+			// The top-left UV of the cell, with UV y growing upwards.
+			Assert.Equal(new Vector2(0.25f, 0.75f), image.GetComponent<MeshFilter>().sharedMesh.uv[0]);
+			image.Anchor = Anchor.RightBottom;
+			Assert.Equal(new Vector3(-64, -32, 0), Vertices(image)[0]);
+			Assert.Equal(Color.gray, image.color);
+		}
+
+		[Fact]
+		public void NineSliceBuildsNineCells() {
+			Material material = ImageResources.MaterialWithColor;
+			material.mainTexture = new Texture2D(64, 64);
+			NineSliceImage image = NineSliceImage.CreateNineSliceImage(material, 0, 0, 0, 200, 100, 0, 0, 64, 64, 16, 48, 16, 48);
+			Mesh mesh = image.GetComponent<MeshFilter>().sharedMesh;
+			Assert.Equal(36, mesh.vertices.Length);
+			Assert.Equal(36, mesh.uv.Length);
+			Assert.Equal(54, mesh.triangles.Length);
+			Assert.Equal(200, image.Width);
+			Assert.Equal(100, image.Height);
+		}
+
+		[Fact]
+		public void RectViewTakesItsSizeAndColour() {
+			UIRect rect = UIRect.CreateRectView(100, 200, 0, 50, 30, Color.red);
+			TestSetup.Frames(1);
+			Assert.Equal(new Rect(75, 185, 50, 30), rect.ViewRect);
+			Assert.Equal(Color.red, rect.DrawRect.color);
+		}
+
+		[Fact]
+		public void NumbersLayOutTheirDigits() {
+			Image strip = Ui.Image(100, 20);
+			UINumber number = UINumber.CreateNumberView(strip, 0, 0, 0, 12, 3, Anchor.LeftTop);
+			number.Number = 45;
+			// Two digits: one step of 12 plus a cell of 10.
+			Assert.Equal(22, number.Width);
+			Image[] digits = number.GetComponentsInChildren<Image>();
+			Assert.Equal(new[] { 0f, 12f }, digits.Select(d => d.X));
+			Assert.Equal(new[] { 40f, 50f }, digits.Select(d => d.Atlas.x));
+
+			Digit digit = Digit.Create(strip.material, 0, 0, 0, 0, 0, 10, 20, 2);
+			digit.Number = 7;
+			Assert.Equal(new[] { 0f, 70f }, digit.GetComponentsInChildren<Image>().Select(d => d.Atlas.x));
+		}
+
+		[Fact]
+		public void LinesSpanTheirEnds() {
+			Line line = Line.CreateLine(0, 0, 100, 0, 5, 4, Color.red);
+			Assert.Equal(new Vector3(50, 0, 5), line.Position);
+			Assert.Equal(new Vector3(-50, -2, 0), Vertices(line)[0]);
+			Assert.Equal(Color.red, line.color);
+
+			// Top, bottom, left and right; the top one reaches one unit further left.
+			Line[] lines = LineRect.CreateLineRect(100, 100, 0, 80, 40, 2).GetComponentsInChildren<Line>();
+			Assert.Equal(new[] { 81f, 80f, 40f, 40f }, lines.Select(l => Vertices(l)[1].x - Vertices(l)[0].x));
+			Assert.Equal(90, lines[2].RotateZ, 3);
+		}
+	}
+}
