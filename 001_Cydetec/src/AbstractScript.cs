@@ -188,7 +188,7 @@ public abstract class AbstractScript
 		return new CydetecWaitForSeconds (time);
 	}
 
-	protected IEnumerator SystemDialogue (string text, bool remain, params string[] replaces)
+	protected IEnumerator SystemDialogue (string text, bool remain = false, params string[] replaces)
 	{
 		yield return this.AutoSystemDialogue (text, remain, false, replaces);
 	}

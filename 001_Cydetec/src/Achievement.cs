@@ -5,10 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 
-using Status = StatusCondition;
-using EquipmentItemShopState = ShopEquipmentWindow.State;
-using ItemShopState = ShopWindow.State;
-using CommonShopMenu = ShopEquipmentWindow.Item;
 [Serializable]
 public class Achievement
 {

@@ -437,7 +437,7 @@ public class BattleAIScript : BattleScriptBase
         }
 
         // ランダムパターン
-        if (ActionPattern[0].Pattern == BattlePatternType.Random)
+        if (ActionPattern[0].Pattern == global::ActionPattern.Random)
         {
             int sum = 0;
             foreach (var data in ActionPattern)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
 using UnityEngine;
+using Cydetec;
 
 [Serializable]
 [XmlType("row")]

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
+using Cydetec;
 
 [Serializable]
 [XmlType("row")]

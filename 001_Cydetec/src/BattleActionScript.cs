@@ -165,7 +165,7 @@ public class BattleActionScript : BattleScriptBase
 		SetStatusPanel ();
 	}
 
-	protected IEnumerator Attack (BattleCharacter targetChara, int counterCount, bool counter)
+	protected IEnumerator Attack (BattleCharacter targetChara, int counterCount, bool counter = true)
 	{
 		BattleCharacter attackChara = Character;
 		// Both are reset first so a miss leaves zero and not the previous hit's value.
@@ -323,7 +323,7 @@ public class BattleActionScript : BattleScriptBase
 		BattleCharacter attackChara = Character;
 		ConditionParamData[] conditions = skill.Conditions;
 		//通常屋戦闘員
-		if (targetChara.StatusData.Base.Data.EnemyType != BossStatusType.Normal
+		if (targetChara.StatusData.Base.Data.EnemyType != EnemyType.Normal
 		    && skill.SeparateForBoss) {
 			conditions = skill.ConditionsForBoss;
 		}
@@ -382,6 +382,47 @@ public class BattleActionScript : BattleScriptBase
 					return;
 				});
 			}
+		}
+	}
+
+	protected BattleCharacterKind GetOppositeKind (BattleCharacterKind kind)
+	{
+		return (kind == BattleCharacterKind.Player) ? BattleCharacterKind.Enemy : BattleCharacterKind.Player;
+	}
+
+	/// <summary>
+	/// Where the characters of each side stand (their Point), in CharaList order.
+	/// </summary>
+	protected Vector2[] PlayerPosList { get { return PosList (BattleCharacterKind.Player); } }
+	protected Vector2[] EnemyPosList { get { return PosList (BattleCharacterKind.Enemy); } }
+
+	Vector2[] PosList (BattleCharacterKind kind)
+	{
+		return Screen.Script.CharaList.FindAll (c => c.Kind == kind).ConvertAll (c => c.Point).ToArray ();
+	}
+
+	/// <summary>
+	/// Jumps the character in front of the one standing at that index of its own side's list, as
+	/// JumpToTarget does; an index outside the list leaves it where it is.
+	/// </summary>
+	protected IEnumerator ZoomInChara (BattleCharacter chara, int index, float time)
+	{
+		var list = (chara.Kind == BattleCharacterKind.Player) ? PlayerPosList : EnemyPosList;
+		if (index < 0 || index >= list.Length) {
+			yield break;
+		}
+		float x = (chara.Kind == BattleCharacterKind.Enemy) ? list [index].x + 100 : list [index].x - 100;
+		yield return JumpToChara (chara, x, list [index].y, chara.Z, time);
+	}
+
+	/// <summary>
+	/// Waits until no other action script runs: the actions this one started and the reactions to
+	/// them.
+	/// </summary>
+	protected IEnumerator WaitBusy ()
+	{
+		while (Array.Exists (FindObjectsOfType (typeof(BattleActionScript)) as BattleActionScript[], s => s != this && s.ExistCoroutine ())) {
+			yield return Wait (0);
 		}
 	}
 }

@@ -46,14 +46,14 @@ public class BattleActionScriptSummonUron : BattleActionScript {
 		foreach (var target in targetCharaList) {
 			// Picks the position table for the targets' side; the index is -1 if the target's
 			// point is not found there.
-			var charaPos = (kind == BattleCharacterKind.Enemy) ? PlayerPosList : EnemyPosList;
+			var charaPos = (kind == BattleCharacterKind.Player) ? PlayerPosList : EnemyPosList;
 			var index = Array.FindIndex(charaPos, p => p == target.Point);
 			summonChara.SpriteReverse = (kind == BattleCharacterKind.Player);
 			yield return ZoomInChara(summonChara, index, 0.3f);
 			var actionType = item.SummonData.ActionType;
 			// Actions whose name starts with "Poison_attack" are not waited on with WaitBusy and
 			// get a fixed 2 second wait instead.
-			var motionWait = !actionType.StartsWith("Poison_attack");
+			var motionWait = !actionType.ToString().StartsWith("Poison_attack");
 			// No completion callback is given here, unlike the other summon scripts.
 			summonChara.StartAction(item.SummonData.ActionType, new List<BattleCharacter>() { target }, item);
 			if (motionWait) {

@@ -47,6 +47,8 @@ public class BattleCharacter : UIPanel {
     public bool FixedCounter { get; set; }  // 反撃可能
 
     public Vector3 StartPosition { get; set; }
+    /// <summary>Where the character stands now.</summary>
+    public Vector2 Point { get { return new Vector2(X, Y); } }
 
     /// <summary>
     /// Builds a fresh Status from the name, so stats start from that name's defaults rather than a
@@ -150,7 +152,7 @@ public class BattleCharacter : UIPanel {
     }
 
     // アクションに応じて表示を変える
-    public void SetSprite(BattleActionType type , Action<UISprite> onFinish) {
+    public void SetSprite(BattleActionType type , Action<UISprite> onFinish = null) {
 
         // Wait becomes Dead at zero HP, or Tire below a quarter of HpMax (HpMax 100 gives Hp <
         // 25), but only when this character defines that action.
@@ -286,7 +288,7 @@ public class BattleCharacter : UIPanel {
         targetList.Add(target);
         StartAction(actionType, targetList, item, onEnd);
     }
-    public void StartAction(BattleActionType actionType, List<BattleCharacter> targetList, ItemData item, Action onEnd) {
+    public void StartAction(BattleActionType actionType, List<BattleCharacter> targetList, ItemData item, Action onEnd = null) {
 
         // The shared script hears about the action and targets before the action script starts.
         Screen.Script.SetActionAndTarget(actionType, targetList);
@@ -297,7 +299,7 @@ public class BattleCharacter : UIPanel {
         // The script is dropped from the list only after onEnd returns, so ExistAction still
         // reports it while onEnd runs.
         actionScript.StartAction(targetList, item , () => {
-            onEnd();
+            if (onEnd != null) onEnd();
             actionScriptList.Remove(actionScript);
             actionScript.Destroy();
         });
@@ -354,7 +356,7 @@ public class BattleCharacter : UIPanel {
         }
         return false;
     }
-    public void AddCondition(BattleScreen screen, ConditionId id, int turns) {
+    public void AddCondition(BattleScreen screen, ConditionId id, int turns = 0) {
         ConditionManager.Add(id, turns);
         // Effects are rebuilt from all conditions each time, which also re-rolls SkipAction.
         ConditionManager.SetEffect(this);
@@ -400,7 +402,7 @@ public class BattleCharacter : UIPanel {
 
         var uiSprite = UISprite.CreateSpriteView("sprites/battle/battle_system/battle_cursor3", 0, 0, 0);
         var uiLabel = UILabel.CreateLabelView(DisplayName, 0, 62, 1, 18);
-        uiLabel.Anchor = Anchor.TopCenter;
+        uiLabel.Anchor = Anchor.CenterTop;
 
         selectedCursor = UIPanel.CreateUIPanel("targetCursor");
         selectedCursor.SetPosition(posX, posY, Z + 40);

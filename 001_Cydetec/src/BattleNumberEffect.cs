@@ -37,7 +37,7 @@ public class BattleNumberEffect : UIPanel
 		int overNumber = num % count;
 		for (int i = 0; i < count; ++i) {
 			Image image = Image.CreateImage ("images/battle/battle_sys00", imageRect.x, imageRect.y, imageRect.width * 10, imageRect.height);
-			UINumber number = UINumber.CreateNumberView (image, diffX, diffY, i, imageRect.width - 10, 5, Anchor.MidCenter);
+			UINumber number = UINumber.CreateNumberView (image, diffX, diffY, i, imageRect.width - 10, 5, Anchor.Center);
 			number.Number = num / count;
 			if (overNumber > 0) {
 				// 総ダメージが割り切れない場合、余りはダメージに上乗せ

@@ -235,7 +235,7 @@ public partial class BattleSceneScript : BattleScriptBase
 	/// <summary>
 	/// 行動実行待機
 	/// </summary>
-	public IEnumerator StartActionAndWait(BattleCharacter chara, BattleActionType actionType, BattleCharacter target, ItemData item, bool waitFlag = true)
+	public IEnumerator StartActionAndWait(BattleCharacter chara, BattleActionType actionType, BattleCharacter target, ItemData item = null, bool waitFlag = true)
 	{
 		chara.StartAction(actionType, target, item, () =>
 		{
@@ -695,7 +695,7 @@ public partial class BattleSceneScript : BattleScriptBase
 		}
 
 		//状態変化付与
-		if (data.Target == BattleCharacterKind.Player)
+		if ((BattleCharacterKind)data.Target == BattleCharacterKind.Player)
 		{
 			foreach (var chara in PlayerCharaList)
 			{

@@ -22,7 +22,7 @@ public class BattleSceneScript15Rr_buyon_01 : BattleSceneScript {
     }
     protected override System.Collections.IEnumerator EndChara(BattleCharacter chara) {
         // This fires once, after the first player action that targets Rr_buyon.
-        if (!event1502 && ExistTarget(StatusName.Rr_buyon) && chara.Kind == CharacterKind.Player) {
+        if (!event1502 && ExistTarget(StatusName.Rr_buyon) && chara.Kind == BattleCharacterKind.Player) {
             event1502 = true;
             BattleCharacter boss = GetCharacter(StatusName.Rr_buyon);
             yield return Wait(BattleScriptBase.DefaultWaitTime_Message);

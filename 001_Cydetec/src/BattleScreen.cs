@@ -181,7 +181,7 @@ public class BattleScreen : Cydetec.UIScreen {
 
         // AutoBattled is static and persists from earlier battles; it is kept only for Normal
         // encounters.
-        if (Data.EncountData.EnemyType != BattleEnemyType.Normal) {
+        if (Data.EncountData.EnemyType != EnemyType.Normal) {
             BattleScreenData.AutoBattled = false;
         }
         SetAuto(BattleScreenData.AutoBattled);

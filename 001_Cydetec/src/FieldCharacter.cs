@@ -250,13 +250,18 @@ public class FieldCharacter : UIView
 		}
 	}
 
+	public IEnumerator PositionMove(int tx, int ty, float time)
+	{
+		return PositionMove (tx, ty, time, Easing.Linear);
+	}
+
 	public IEnumerator PositionMove(int point, float time, Easing.EasingDelegate easing)
 	{
 		var position = Map.GetLayer (FieldLayer.Switch).Find (point - 1);
 		yield return PositionMove ((int)position.x, (int)position.y, time, easing);
 	}
 
-	public IEnumerator MoveTarget(FieldCharacter target, float time, int range, params Direction[] dirs)
+	public IEnumerator MoveTarget(FieldCharacter target, float time = 0.2f, int range = 3, params Direction[] dirs)
 	{
 		while (IsTransition) {
 			yield return 0;
@@ -288,7 +293,7 @@ public class FieldCharacter : UIView
 		}
 	}
 
-	public IEnumerator Flash(int number)
+	public IEnumerator Flash(int number = 4)
 	{
 		while (number > 0) {
 			ColorA = 1;

@@ -82,7 +82,7 @@ public class FieldEffect
 		}
 	}
 
-	public IEnumerator Flash(float r, float g, float b, float time, int num)
+	public IEnumerator Flash(float r, float g, float b, float time, int num = 1)
 	{
 		for (int i = 0; i < num; i++) {
 			yield return FadeOut(r, g, b, 1, time);

@@ -24,7 +24,7 @@ public static class FieldEncount
 	/// </summary>
 	/// <param name="unique">ユニークコード</param>
 	/// <param name="rate">確率</param>
-	public static void Set(string unique, int rate)
+	public static void Set(string unique, int rate = 1)
 	{
 		Clear ();
 		for (int i = 0; i < rate; i++) {

@@ -42,7 +42,7 @@ public class FieldScreen : UIScreen, IAstarCollider {
 		set {
 			this.MenuPanel.Active = value;
 			this.Notification.Active = value;
-			this.MenuButton.Enable = value;
+			MenuButton.Enable = value;
 		}
 	}
 
@@ -250,7 +250,7 @@ public class FieldScreen : UIScreen, IAstarCollider {
 		TextResources.Delete("dialogue/" + this.MapName);
 		FieldCharacterData.Clear();
 		UIApplication.MainCamera.clearFlags = CameraClearFlags.Depth;
-		this.MenuButton.Enable = true;
+		MenuButton.Enable = true;
 	}
 
 	protected override bool OnBackKey() {

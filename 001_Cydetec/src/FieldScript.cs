@@ -56,7 +56,7 @@ public abstract class FieldScript : AbstractScript {
 	public FieldScript() {
 		// Looks up the screen at construction, so a script must be created only after the
 		// FieldScreen and its Map exist.
-		this.Field = FindObjectOfType(typeof(FieldScreen)) as FieldScreen;
+		this.Field = UnityEngine.Object.FindObjectOfType(typeof(FieldScreen)) as FieldScreen;
 		this.FieldCamera = this.Field.FieldCamera;
 		this.Map = this.Field.Map;
 		this.Effect = new FieldEffect();
@@ -144,7 +144,7 @@ public abstract class FieldScript : AbstractScript {
 	/// </summary>
 	/// <param name="encount">エンカウントIDのリスト</param>
 	/// <param name="jingle">BGM</param>
-	public IEnumerator Encount(string encount, string jingle, bool recovery = true) {
+	public IEnumerator Encount(string encount, string jingle = "j_battle", bool recovery = true) {
 		bool result = false;
 		EncountData data = EncountData.GetRandom(encount);
 		FieldEffect.EncountEffect("Sounds/jgl/" + jingle, "Sounds/bgm/" + data.Bgm, delegate() {

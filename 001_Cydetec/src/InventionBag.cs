@@ -137,7 +137,7 @@ public static class InventionBag
 		return Materials[id];
 	}
 
-	public static void AddMaterial(string id, int count)
+	public static void AddMaterial(string id, int count = 1)
 	{
 		if (Materials.ContainsKey(id)) {
 			// Materials[id].Count += count;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cydetec;
-using Cydetec.Easing;
 
 public class ItemPageView : UIPanel
 {

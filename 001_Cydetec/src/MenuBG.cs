@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cydetec;
-using Cydetec.Easing;
 
 /// <summary>メニュー画面の背景</summary>
 public class MenuBG : UIView

@@ -1,5 +1,4 @@
 using Cydetec;
-using Cydetec.Imitation;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -69,7 +68,7 @@ public class ResultScreen : UIPanel
             getMoney += s.Money;
             // The drop chance is a percentage raised by the summed drop bonus of equipped items.
             // Dropped items go into the bag at once, before the dialog is shown.
-            if (s.DropItem != DropItemId.NoDrop && Random.GetIntAbs(100) < (s.DropRate + dropBonus))
+            if (s.DropItem != ItemName.None && Random.GetIntAbs(100) < (s.DropRate + dropBonus))
             {
                 getItem.Add(new Item(ItemData.Get(s.DropItem), s.DropCount, null));
                 ItemBag.Add(s.DropItem, s.DropCount);

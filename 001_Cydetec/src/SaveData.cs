@@ -31,8 +31,8 @@ public static class SaveData
     /// <summary>
     /// 保存
     /// </summary>
-    /// <param name="field">FieldScreenのバッファも保存するか</param>
-    public static void Write(bool field = true)
+    /// <param name="copy">FieldScreenのバッファも保存するか</param>
+    public static void Write(bool copy = true)
     {
         if (EnableSave == false)
         {
@@ -59,7 +59,7 @@ public static class SaveData
 				
                 // The previous FieldBuffer is kept when field is false or no screen exists, so it
                 // is still written out.
-                if (field && FieldScreen.Exists)
+                if (copy && FieldScreen.Exists)
                 {
                     FieldBuffer = FieldScreen.GetScreenBuffer();
                 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cydetec;
-using Cydetec.Easing;
 
 public class ScrollView : UIPanel
 {

@@ -38,7 +38,7 @@ public class UISprite : Cydetec.UIView
     /// <returns>
     /// The sprite view.
     /// </returns>
-    public static UISprite CreateSpriteView (string name, float x, float y, float z)
+    public static UISprite CreateSpriteView (string name, float x, float y, float z = 0)
     {
         var obj = new GameObject ("UISprite");
         var view = obj.AddComponent<UISprite> ();

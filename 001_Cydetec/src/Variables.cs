@@ -204,12 +204,12 @@ public class Variables
         {
             // Resolves the field by name, so a stage number with no matching "stageNN" field
             // yields null.
-            var field = typeof(Variables).GetField("stage" + Instance.ActiveStage,
+            var @field = typeof(Variables).GetField("stage" + Instance.ActiveStage,
                             System.Reflection.BindingFlags.Public | 
                             System.Reflection.BindingFlags.Instance);
-            if(field != null)
+            if(@field != null)
             {
-                return field.GetValue(Instance) as AbstractStage;
+                return @field.GetValue(Instance) as AbstractStage;
             }
             return null;
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CydetecScript;
 using System.Collections;
 
 // 天界南西エリア
@@ -290,7 +289,7 @@ public class s10_field0 : FieldScript
 				yield return Training2 ();
 			} else {
 				Cydetec.SoundPlayer.PlaySE ("Sounds/se/s_notice");
-				yield return Dialogue ("delivery0", false, "%N", stage10.milk_number.ToString ());
+				yield return Dialogue ("delivery0", false, false, "%N", stage10.milk_number.ToString ());
 				yield return Wait (0.5f);
 				SaveData.Write (true);
 			}
@@ -317,7 +316,7 @@ public class s10_field0 : FieldScript
 				yield return Training2 ();
 			} else {
 				Cydetec.SoundPlayer.PlaySE ("Sounds/se/s_notice");
-				yield return Dialogue ("delivery0", false, "%N", stage10.milk_number.ToString ());
+				yield return Dialogue ("delivery0", false, false, "%N", stage10.milk_number.ToString ());
 				yield return Wait (0.5f);
 				SaveData.Write (true);
 			}

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using CydetecScript;
 using UnityEngine;
 
 public class s10_field1 : FieldScript {

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Cydetec;
-using Constant;
 using UnityEngine;
-using Script;
-using Event;
 using System.Collections;
 
 public class s11_field0 : FieldScript {

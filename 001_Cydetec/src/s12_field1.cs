@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cydetec;
-using DSA;
 using System;
 using System.Collections;
 using System.Collections.Generic;

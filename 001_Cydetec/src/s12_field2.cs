@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cydetec;
-using DSA;
 using System.Collections;
 using System.Collections.Generic;
 public class s12_field2 : FieldScript

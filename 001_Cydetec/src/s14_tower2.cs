@@ -57,7 +57,7 @@ public class s14_tower2 : FieldScript
 			if (Party.ActiveCount == 1 && !@global.adventure[14])
 			{
 				@global.adventure[14] = true;
-				AdventureModel model = @global;
+				GlobalVar model = @global;
 				int num_adventure = model.num_adventure;
 				model.num_adventure = num_adventure + 1;
 				Achievement.Unlock(@global.num_adventure, new string[1]

@@ -102,7 +102,7 @@ public class s15_tower1 : FieldScript
 			if (Party.ActiveCount == 1 && !@global.adventure[15])
 			{
 				@global.adventure[15] = true;
-				AdventureModel model = @global;
+				GlobalVar model = @global;
 				int num_adventure = model.num_adventure;
 				model.num_adventure = num_adventure + 1;
 				Achievement.Unlock(@global.num_adventure, new string[1]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Cydetec;
-using Cydetec.Easing;
 
 /// <summary>
 /// Field script for the first area of stage 16; each public EventN coroutine runs when the event

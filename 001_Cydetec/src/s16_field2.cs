@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Cydetec;
-using Cydetec.Easing;
+using static Cydetec.Easing;
 
 /// <summary>
 /// Field script for the second area of stage 16: the robot boss, a chest and search spots.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Cydetec;
-using Cydetec.Easing;
 
 /// <summary>
 /// Field script for the third area of stage 16: octopus and blue boss scenes, two chests and search

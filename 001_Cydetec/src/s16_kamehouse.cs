@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Cydetec;
-using Cydetec.Easing;
 
 /// <summary>
 /// Closing scene of the chapter: a short talk, the epilogue text, then the stage is cleared.

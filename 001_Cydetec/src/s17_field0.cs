@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CydetecScript;
 using UnityEngine;
 
 /// <summary>
@@ -171,7 +170,7 @@ public class s17_field0 : FieldScript
             yield return Dialogue("mushroom2-0", CharacterName.Hito1, Face.None, false, false);
             
             Cydetec.SoundPlayer.PlayBGM("Sounds/jgl/j_levelup", false);
-            yield return Dialogue("mushroom2-1", true, false, false);
+            yield return Dialogue("mushroom2-1", true, false);
 
             yield return Wait(0.8f);
             CloseDialogue();

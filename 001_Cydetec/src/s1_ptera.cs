@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Cydetec;
-using Definition;
 
 public class s1_ptera : FieldScript
 {

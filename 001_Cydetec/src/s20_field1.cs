@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Cydetec;
-using Cydetec.Extensions;
 
 public class s20_field1 : FieldScript
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Cydetec;
-using CharacterName = CharacterMaterial.CharacterName;
-using SoundName = Cydetec.SoundPlayer.SoundName;
 
 public class s20_kame : FieldScript {
 	/// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using Cydetec;
-using Cydetec.Extensions;
  
 public class s23_field1 : FieldScript {
  
@@ -78,7 +77,7 @@ public class s23_field1 : FieldScript {
         if (Party.ActiveCount == 1 && !global.adventure[32]) {
             global.adventure[32] = true;
             global.num_adventure++;
-            Cydetec.Achievement.Unlock(global.num_adventure, "goku");
+            Achievement.Unlock(global.num_adventure, "goku");
         }  
         
         yield return Dialogue("goku1-0", goku, Face.NormalR);
@@ -160,7 +159,7 @@ public class s23_field1 : FieldScript {
          if(!global.invention_event[10]) {
             global.invention_event[10] = true;
             global.num_invention_event++;
-            Cydetec.Achievement.Unlock(global.num_invention_event, "invention_event");
+            Achievement.Unlock(global.num_invention_event, "invention_event");
          }
      }
     

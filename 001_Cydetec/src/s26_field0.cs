@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Cydetec;
 
-using Param = Cydetec.ParamTool;
-using Flag = Cydetec.StatusParam.Flag;
 
 /// <summary>
 /// Map script whose EventN methods serve the event slots of the same numbers; spawn calls in Event0

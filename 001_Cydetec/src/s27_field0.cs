@@ -123,7 +123,7 @@ public class s27_field0 : FieldScript {
 			// line is shown.
 			Parallel(tanbarin.Flash(3));
 			Parallel(tanbarin.PositionMove(tanbarin.TileX - 2, tanbarin.TileY, 1.5f, Easing.Linear));
-			yield return Dialogue("goku3-4", goku, Face.AngryR, useBalloon:true);
+			yield return Dialogue("goku3-4", goku, Face.AngryR, remain:true);
 			yield return Effect.FadeOut(1f,1f,1f,1f,0.8f);
 			yield return Wait(1f);
 			CloseDialogue();

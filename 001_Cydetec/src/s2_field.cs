@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Cydetec;
-using Cydetec.Dialogue;
-using Cydetec.Object;
 
 // field script
 public class s2_field : FieldScript {

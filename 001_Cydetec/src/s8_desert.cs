@@ -1,5 +1,4 @@
 using Cydetec;
-using Cydetec.GUI;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

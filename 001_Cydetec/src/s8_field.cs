@@ -90,7 +90,7 @@ public class s8_field : FieldScript
 			@global.adventure[7] = true;
 			// num_adventure is passed to Unlock, so it must be incremented first.
 			@global.num_adventure++;
-			Cydetec.Achievement.Unlock(@global.num_adventure, "goku");
+			Achievement.Unlock(@global.num_adventure, "goku");
 		}
 
 		yield return Dialogue("mai3-0", mai, Face.NormalL);

@@ -1,0 +1,4 @@
+// Stands in for SpriteStudio's SsCurveParams: the curve between two keys, named in the game's SsValueDefine.cs signatures only.
+public class SsCurveParams
+{
+}
