@@ -473,6 +473,11 @@ public class BattleAIScript : BattleScriptBase
         else
         {
             // ループパターン
+            // The list may have been shortened by RemovePatternFromHpMp since the last pick.
+            if (patternIndex >= ActionPattern.Count)
+            {
+                patternIndex = 0;
+            }
             var pattern = ActionPattern[patternIndex];
             patternIndex++;
             if (patternIndex >= ActionPattern.Count)

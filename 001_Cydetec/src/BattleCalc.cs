@@ -101,8 +101,9 @@ public static class BattleCalc
         }
 
         // Find returns the default when the skill does not list this condition. The skill must
-        // list it or Rate cannot be read.
-        var condition = skill.Conditions.ToList().Find(o => o.ConditionId == conditionId);
+        // list it or Rate cannot be read. Bosses roll from the list AddSkillCondition adds from.
+        var conditions = (targetChara.StatusData.Base.Data.EnemyType != EnemyType.Normal && skill.SeparateForBoss) ? skill.ConditionsForBoss : skill.Conditions;
+        var condition = conditions.ToList().Find(o => o.ConditionId == conditionId);
         int rand = Cydetec.Random.GetIntAbs(100);
         return rand <= condition.Rate;
     }

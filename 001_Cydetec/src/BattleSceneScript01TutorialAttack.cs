@@ -13,8 +13,8 @@ public class BattleSceneScript01TutorialAttack : BattleSceneScript
 
 	protected override IEnumerator StartBattle()
 	{
-		// The global flag is never set in this method; EndBattle checks it too, so the closing
-		// tutorial runs only if the flag is still false.
+		// The global flag is not set here: EndBattle checks it too and sets it once the closing
+		// tutorial of a won battle has run.
 		if (!global.battle_tutorial_attack && ExistCharacter(StatusName.Goku))
 		{
 			yield return ShowMessage(CharacterName.Bulma, "stage01_tutorial_attack", "event102_01");
@@ -170,6 +170,7 @@ public class BattleSceneScript01TutorialAttack : BattleSceneScript
 			yield return ShowMessage(CharacterName.System_guide, "stage01_tutorial_attack", "event102_end_04_auto");
 			arrow.RemoveSelf();
 			yield return ShowMessage(CharacterName.System_guide, "stage01_tutorial_attack", "event102_end_05");
+			global.battle_tutorial_attack = true;
 		}
 		yield break;
 	}

@@ -17,8 +17,7 @@ public class BattleTarget {
     /// </summary>
     public static Target GetTarget(BattleCharacter chara, ItemData item) {
 
-        // With no item the target is the caller's own side, enemies picking Enemy and everyone
-        // else picking Player.
+        // With no item the target is the other side: enemies pick Enemy, everyone else Player.
         if (item == null) {
             return chara.Kind == BattleCharacterKind.Enemy ? Target.Enemy : Target.Player;
         }
@@ -55,9 +54,11 @@ public class BattleTarget {
             targetList.Add(chara);
         }
         else {
-            BattleCharacterKind kind = BattleCharacterKind.Enemy;
+            // Target names the side as an enemy sees it, so Player (its friends) is the enemies'
+            // side.
+            BattleCharacterKind kind = BattleCharacterKind.Player;
             if (target == Target.Player || target == Target.PlayerAll) {
-                kind = BattleCharacterKind.Player;
+                kind = BattleCharacterKind.Enemy;
             }
 
             // Revival items may target downed characters; every other item targets the living

@@ -138,13 +138,14 @@ public class Dialogue : Cydetec.CydetecBehaviour
         // 次のページへ行く時は index を 0 にしておくこと
         while (TextIndex < OriginalText.Length)
         {
-            // A zero interval means no delay, so one visible character still comes out per frame.
+            // A zero interval means no delay, so the whole page comes out at once.
             if (UpdateTime > 0)
             {
                 yield return new WaitForSeconds(UpdateTime);
             }
 
             int start = TextIndex;
+            bool typed = false;
             for (int i = start; i < OriginalText.Length; i++)
             {
                 if (OriginalText[i] == '<')
@@ -166,7 +167,8 @@ public class Dialogue : Cydetec.CydetecBehaviour
                         }
                         // A wait tag is consumed without adding text; reaching the end here still
                         // has to report completion, since no visible character follows.
-                        TextIndex = i = end + 1;    // 読み込んだ部分を飛ばす
+                        TextIndex = end + 1;    // 読み込んだ部分を飛ばす
+                        i = end;
 
                         if (TextIndex >= OriginalText.Length)
                         {
@@ -187,8 +189,15 @@ public class Dialogue : Cydetec.CydetecBehaviour
                     // Each visible character reports the full text plus pending close tags;
                     // completion is true only on the page's last character.
                     TextChanged(this, Text, TextIndex == OriginalText.Length);
+                    typed = true;
                     break;
                 }
+            }
+            // Only tags and newlines were left: the page is complete.
+            if (!typed && TextIndex < OriginalText.Length)
+            {
+                TextIndex = OriginalText.Length;
+                TextChanged(this, Text, true);
             }
         }
     }

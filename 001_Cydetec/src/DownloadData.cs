@@ -10,10 +10,10 @@ using Cydetec;
 public class DownloadData
 {
 	[XmlElement("file")]
-	public string Name { get; private set; }
+	public string Name { get; set; }
 
 	[XmlElement("version")]
-	public int Version { get; private set; }
+	public int Version { get; set; }
 
 	/// <summary>
 	/// Name is appended with no separator, so GameSettings.DownloadUrl must end with whatever

@@ -42,9 +42,9 @@ public class EncountData
 	[XmlIgnore]
 	public EnemyType EnemyType {
 		get {
-			// Parsed on every access and never cached. A value that does not match an EnemyType
-			// member after title-casing throws here, not at load time.
-			return (EnemyType)Enum.Parse(typeof(EnemyType), enemy_type.ToTitleCase());
+			// Parsed on every access and never cached, in any letter case ("lastboss" is LastBoss).
+			// A value that names no EnemyType member throws here, not at load time.
+			return (EnemyType)Enum.Parse(typeof(EnemyType), enemy_type, true);
 		}
 	}
 

@@ -34,7 +34,7 @@ public class FieldCharacterData
 		data.Clear ();
 	}
 
-	public CharacterName characterName { get; private set; }
+	public CharacterName characterName { get; set; }
 	/// <summary>
 	/// 表示名を取得します。
 	/// </summary>
@@ -43,17 +43,17 @@ public class FieldCharacterData
 	}
 
 	[XmlAttribute("name")]
-	public string Name { get; private set; }
+	public string Name { get; set; }
 
 	[XmlElement("move_speed")]
-	public float MoveSpeed { get; private set; }
+	public float MoveSpeed { get; set; }
 
 	[XmlElement("astar_range")]
-	public int AstarRange { get; private set; }
+	public int AstarRange { get; set; }
 	[XmlElement("width")]
-	public int Width { get; private set; }
+	public int Width { get; set; }
 	[XmlElement("height")]
-	public int Height { get; private set; }
+	public int Height { get; set; }
 
 	[Serializable]
 	public class AnimationData
@@ -73,24 +73,24 @@ public class FieldCharacterData
 	public AnimationData[] Animations {
 		// Returns a copy so callers cannot change the cached array.
 		get { return animations.Clone () as AnimationData[]; }
-		private set { animations = value; }
+		set { animations = value; }
 	}
 
 	private AnimationData[] specials;
 	[XmlElement("special")]
 	public AnimationData[] Specials {
 		get { return specials.Clone () as AnimationData[]; }
-		private set { specials = value; }
+		set { specials = value; }
 	}
 
 	[XmlElement("face_scene")]
-	public string FaceScene { get; private set; }
+	public string FaceScene { get; set; }
 
 	[XmlElement("shadow")]
-	public int Shadow { get; private set; }
+	public int Shadow { get; set; }
 
 	[XmlElement("flip")]
-	public bool Flip { get; private set; }
+	public bool Flip { get; set; }
 
 	public string GetStayAnim(Direction dir)
 	{

@@ -378,7 +378,9 @@ public class GrowScreen : AbstractMenuScreen {
 				var window = YesNoWindow.CreateWindow( TextResources.GetString( "window", "grow_cancel" ), ( w, s ) => {
 						if ( s == YesNoWindow.Selection.Yes ) {
 								// All four values are restored from the backup so IsChanged is
-								// false before leaving.
+								// false before leaving. Init refunds first, so the charges below
+								// never meet the balance's floor of 0.
+								ActiveStatus.Growth.Init();
 								ActiveStatus.Growth.Power = BackupAbility.Power;
 								ActiveStatus.Growth.Defence = BackupAbility.Defence;
 								ActiveStatus.Growth.Technic = BackupAbility.Technic;

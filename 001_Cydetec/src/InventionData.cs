@@ -139,20 +139,20 @@ public class InventionData
     /// 必要な素材
     /// </summary>
     /// <value>The materials.</value>
-    public List<string> Materials { get; private set; }
+    public List<string> Materials { get; set; }
 
     /// <summary>
     /// 必要な素材の数
     /// </summary>
     /// <value>The material counts.</value>
-    public List<int> MaterialCounts { get; private set; }
+    public List<int> MaterialCounts { get; set; }
     #endregion
 
     /// <summary>
     /// 識別子。
     /// </summary>
     [System.Xml.Serialization.XmlElementAttribute("id")]
-    public string Id { get; private set; }
+    public string Id { get; set; }
     
     /// <summary>
     /// DisplayName
@@ -171,83 +171,83 @@ public class InventionData
     /// </summary>
     /// <value>The set identifier.</value>
     [System.Xml.Serialization.XmlElementAttribute("set_id")]
-    public string SetId { get; private set; }
+    public string SetId { get; set; }
 
     /// <summary>
     /// 開放セットID
     /// </summary>
     /// <value>The open set identifier.</value>
     [System.Xml.Serialization.XmlElementAttribute("open_set_id")]
-    public string OpenSetId { get; private set; }
+    public string OpenSetId { get; set; }
 
     /// <summary>
     /// ソート
     /// </summary>
     /// <value>The sort.</value>
     [System.Xml.Serialization.XmlElementAttribute("sort")]
-    public int Sort { get; private set; }
+    public int Sort { get; set; }
 
     /// <summary>
     /// 素材ID１
     /// </summary>
     /// <value>The material1.</value>
     [System.Xml.Serialization.XmlElementAttribute("material_1")]
-    public string Material1 { get; private set; }
+    public string Material1 { get; set; }
 
     /// <summary>
     /// 素材ID２
     /// </summary>
     /// <value>The material2.</value>
     [System.Xml.Serialization.XmlElementAttribute("material_2")]
-    public string Material2 { get; private set; }
+    public string Material2 { get; set; }
 
     /// <summary>
     /// 素材ID３
     /// </summary>
     /// <value>The material3.</value>
     [System.Xml.Serialization.XmlElementAttribute("material_3")]
-    public string Material3 { get; private set; }
+    public string Material3 { get; set; }
 
     /// <summary>
     /// 素材数１
     /// </summary>
     /// <value>The material count1.</value>
     [System.Xml.Serialization.XmlElementAttribute("material_1_count")]
-    public int MaterialCount1 { get; private set; }
+    public int MaterialCount1 { get; set; }
 
     /// <summary>
     /// 素材数２
     /// </summary>
     /// <value>The material count2.</value>
     [System.Xml.Serialization.XmlElementAttribute("material_2_count")]
-    public int MaterialCount2 { get; private set; }
+    public int MaterialCount2 { get; set; }
 
     /// <summary>
     /// 素材数３
     /// </summary>
     /// <value>The material count3.</value>
     [System.Xml.Serialization.XmlElementAttribute("material_3_count")]
-    public int MaterialCount3 { get; private set; }
+    public int MaterialCount3 { get; set; }
 
     /// <summary>
     /// ノルマ
     /// </summary>
     /// <value>The norma.</value>
     [System.Xml.Serialization.XmlElementAttribute("norma")]
-    public int Norma { get; private set; }
+    public int Norma { get; set; }
 
     /// <summary>
     /// スタックアップするかどうか
     /// </summary>
     /// <value>The stack up.</value>
     [System.Xml.Serialization.XmlElementAttribute("stack_up")]
-    public bool StackUp { get; private set; }
+    public bool StackUp { get; set; }
 
     /// <summary>
     /// アイテムのID
     /// </summary>
     /// <value>The item identifier.</value>
     [System.Xml.Serialization.XmlElementAttribute("item_id")]
-    public string ItemId { get; private set; }
+    public string ItemId { get; set; }
 
 }

@@ -163,7 +163,7 @@ public class InventionScreen : AbstractMenuScreen
 			var backUpBGM = Cydetec.SoundPlayer.LastBGM;
 			Cydetec.SoundPlayer.StopBGM();
 			// The fanfare is given the previous BGM so the earlier track can resume after it.
-			Cydetec.SoundPlayer.PlayBGM("Sounds/jgl/j_fanfare", 1, backUpBGM);
+			Cydetec.SoundPlayer.PlayBGM("Sounds/jgl/j_fanfare", 1, backUpBGM, 0);
 
             UserInteraction = false;
             // A copy of the template sprite is played once and removed when done; the template

@@ -34,6 +34,7 @@ public class InventionStageBoard : AbstractPageBoard
     public override void SetPage(int page)
     {
         // Page p covers stage ids 4p to 4p+3, e.g. page 2 is ids 8 to 11.
+        dataList.Clear();
         for (int i = 0; i < 4; ++i)
         {
             var stage = InventionStage.Get((i + (page * 4)) + "");

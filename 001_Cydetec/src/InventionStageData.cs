@@ -85,7 +85,7 @@ public class InventionStageData
 	/// ID
 	/// </summary>
 	[System.Xml.Serialization.XmlElementAttribute("id")]
-	public string Id { get; private set; }
+	public string Id { get; set; }
 	
 	/// <summary>
 	/// 名前
@@ -116,21 +116,21 @@ public class InventionStageData
 	/// </summary>
 	/// <value>The open group id.</value>
 	[System.Xml.Serialization.XmlElementAttribute("open_set_id")]
-	public string OpenSetId { get; private set; }
+	public string OpenSetId { get; set; }
 	
 	/// <summary>
 	/// 背景画像
 	/// </summary>
 	/// <value>The bg.</value>
 	[System.Xml.Serialization.XmlElementAttribute("bg")]
-	public string Bg { get; private set; }
+	public string Bg { get; set; }
 	
 	/// <summary>
 	/// 所要時間(分)
 	/// </summary>
 	/// <value>The time minuts.</value>
 	[System.Xml.Serialization.XmlElementAttribute("time_minuts")]
-	public int TimeMinuts { get; private set; }
+	public int TimeMinuts { get; set; }
     
     public int TimeSeconds
     {
@@ -147,42 +147,42 @@ public class InventionStageData
 	/// </summary>
 	/// <value>The count.</value>
 	[System.Xml.Serialization.XmlElementAttribute("count")]
-	public int Count { get; private set; }
+	public int Count { get; set; }
 	
 	/// <summary>
 	/// レアリティ１
 	/// </summary>
 	/// <value>The rate1.</value>
 	[System.Xml.Serialization.XmlElementAttribute("rate1")]
-	public int Rate1 { get; private set; }
+	public int Rate1 { get; set; }
 	
 	/// <summary>
 	/// レアリティ２
 	/// </summary>
 	/// <value>The rate2.</value>
 	[System.Xml.Serialization.XmlElementAttribute("rate2")]
-	public int Rate2 { get; private set; }
+	public int Rate2 { get; set; }
 	
 	/// <summary>
 	/// レアリティ３
 	/// </summary>
 	/// <value>The rate3.</value>
 	[System.Xml.Serialization.XmlElementAttribute("rate3")]
-	public int Rate3 { get; private set; }
+	public int Rate3 { get; set; }
 	
 	/// <summary>
 	/// レアリティ４
 	/// </summary>
 	/// <value>The rate4.</value>
 	[System.Xml.Serialization.XmlElementAttribute("rate4")]
-	public int Rate4 { get; private set; }
+	public int Rate4 { get; set; }
 	
 	/// <summary>
 	/// レアリティ５
 	/// </summary>
 	/// <value>The rate5.</value>
 	[System.Xml.Serialization.XmlElementAttribute("rate5")]
-	public int Rate5 { get; private set; }
+	public int Rate5 { get; set; }
 
 	/// <summary>
 	/// レアリティ用のデータ(0〜4)

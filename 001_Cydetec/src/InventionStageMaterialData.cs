@@ -39,97 +39,97 @@ public class InventionStageMaterialData
 	/// </summary>
 	/// <value>The stage identifier.</value>
 	[System.Xml.Serialization.XmlElementAttribute("stage_id")]
-	public string StageId { get; private set; }
+	public string StageId { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate1_1")]
-	public int Rate1_1 { get; private set; }
+	public int Rate1_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate1_2")]
-	public int Rate1_2 { get; private set; }
+	public int Rate1_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate1_3")]
-	public int Rate1_3 { get; private set; }
+	public int Rate1_3 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat1_1")]
-	public string Mat1_1 { get; private set; }
+	public string Mat1_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat1_2")]
-	public string Mat1_2 { get; private set; }
+	public string Mat1_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat1_3")]
-	public string Mat1_3 { get; private set; }
+	public string Mat1_3 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate2_1")]
-	public int Rate2_1 { get; private set; }
+	public int Rate2_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate2_2")]
-	public int Rate2_2 { get; private set; }
+	public int Rate2_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate2_3")]
-	public int Rate2_3 { get; private set; }
+	public int Rate2_3 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat2_1")]
-	public string Mat2_1 { get; private set; }
+	public string Mat2_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat2_2")]
-	public string Mat2_2 { get; private set; }
+	public string Mat2_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat2_3")]
-	public string Mat2_3 { get; private set; }
+	public string Mat2_3 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate3_1")]
-	public int Rate3_1 { get; private set; }
+	public int Rate3_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate3_2")]
-	public int Rate3_2 { get; private set; }
+	public int Rate3_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate3_3")]
-	public int Rate3_3 { get; private set; }
+	public int Rate3_3 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat3_1")]
-	public string Mat3_1 { get; private set; }
+	public string Mat3_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat3_2")]
-	public string Mat3_2 { get; private set; }
+	public string Mat3_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat3_3")]
-	public string Mat3_3 { get; private set; }
+	public string Mat3_3 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate4_1")]
-	public int Rate4_1 { get; private set; }
+	public int Rate4_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate4_2")]
-	public int Rate4_2 { get; private set; }
+	public int Rate4_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate4_3")]
-	public int Rate4_3 { get; private set; }
+	public int Rate4_3 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat4_1")]
-	public string Mat4_1 { get; private set; }
+	public string Mat4_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat4_2")]
-	public string Mat4_2 { get; private set; }
+	public string Mat4_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat4_3")]
-	public string Mat4_3 { get; private set; }
+	public string Mat4_3 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate5_1")]
-	public int Rate5_1 { get; private set; }
+	public int Rate5_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate5_2")]
-	public int Rate5_2 { get; private set; }
+	public int Rate5_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("rate5_3")]
-	public int Rate5_3 { get; private set; }
+	public int Rate5_3 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat5_1")]
-	public string Mat5_1 { get; private set; }
+	public string Mat5_1 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat5_2")]
-	public string Mat5_2 { get; private set; }
+	public string Mat5_2 { get; set; }
 
 	[System.Xml.Serialization.XmlElementAttribute("mat5_3")]
-	public string Mat5_3 { get; private set; }
+	public string Mat5_3 { get; set; }
 
 	private List<ItemList> items;
 

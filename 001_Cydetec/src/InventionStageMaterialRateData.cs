@@ -51,12 +51,12 @@ public class InventionStageMaterialRateData
 	/// </summary>
 	/// <value>The rate.</value>
 	[System.Xml.Serialization.XmlElementAttribute("rate")]
-	public int Rate { get; private set; }
+	public int Rate { get; set; }
 	
 	/// <summary>
 	/// 発見数との確率
 	/// </summary>
 	/// <value>The count.</value>
 	[System.Xml.Serialization.XmlElementAttribute("count")]
-	public int Count { get; private set; }
+	public int Count { get; set; }
 }

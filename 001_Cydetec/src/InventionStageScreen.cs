@@ -142,7 +142,7 @@ public class InventionStageScreen : AbstractMenuScreen
     {
 		var backUpBGM = Cydetec.SoundPlayer.LastBGM;
 		Cydetec.SoundPlayer.StopBGM();
-		Cydetec.SoundPlayer.PlayBGM("Sounds/jgl/j_fanfare", 1, backUpBGM);
+		Cydetec.SoundPlayer.PlayBGM("Sounds/jgl/j_fanfare", 1, backUpBGM, 0);
 
         UserInteraction = false;
         Cydetec.UIApplication.Get(MenuSceneName).UserInteraction = false;

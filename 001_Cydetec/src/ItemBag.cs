@@ -34,11 +34,13 @@ public static class ItemBag
 	/// アイテムを追加する
 	/// </summary>
 	/// <param name="num">Number.</param>
-	public static void Add(ItemName name, int num)
+	/// <returns>The entry added to, or null when the category had no room.</returns>
+	public static Item Add(ItemName name, int num)
 	{
-		ItemList.Add(name, num);
+		var item = ItemList.Add(name, num);
 		// The achievement key is the lower-cased enum name, with the added amount passed along.
 		Achievement.Unlock(num, name.ToString().ToLower());
+		return item;
 	}
 
 	/// <summary>

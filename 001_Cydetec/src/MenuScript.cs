@@ -64,7 +64,7 @@ public class MenuScriptExecutor : CydetecScript
 		}
 		if (Finished != null) {
 			// The dialogue text group is deleted only when someone listens to Finished.
-			TextResources.Delete (Script.DialogueName);
+			TextResources.Delete ("dialogue/" + Script.DialogueName);
 			Finished ();
 		}
 	}

@@ -257,9 +257,9 @@ public static class Party
         SaveMembers.Clear();
         // Read must match Write field for field.
         Zenny = br.ReadInt32();
-        // Members were just cleared, so the setter hands points to no one; each member's own
-        // balance comes from its Growth data.
-        GrowPoint = br.ReadInt32();
+        // Set directly: the setter ignores a total not above the current one, and each member's
+        // own balance comes from its Growth data.
+        growPoint = br.ReadInt32();
         var num = br.ReadInt32();
         for (var i = 0; i < num; i++)
         {

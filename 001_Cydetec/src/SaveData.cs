@@ -57,7 +57,7 @@ public static class SaveData
                 InventionBag.Write(w);
                 InventionStage.Write(w);
 				
-                // The previous FieldBuffer is kept when field is false or no screen exists, so it
+                // The previous FieldBuffer is kept when copy is false or no screen exists, so it
                 // is still written out.
                 if (copy && FieldScreen.Exists)
                 {

@@ -29,14 +29,14 @@ public class ShopBoard : ItemBoard {
 	
 	/// <summary>
 	/// A row is buyable only if the party can afford it and, for stackables, stock is below the
-	/// stack limit, or for unstackables, nothing of that category is held yet.
+	/// stack limit, and a new entry (an unheld stackable or any unstackable) has room in its category.
 	/// </summary>
 	protected override void SetActiveItemPanel (Cydetec.UIPanel panel, Item item) {
 		int stockNumber = ItemBag.Number(item.Data);
 		bool enabled = Party.Zenny >= item.Data.Zenny;
 		
 		if (item.Data.CanStack) {
-			enabled &= stockNumber < item.Data.StackNumber;
+			enabled &= stockNumber < item.Data.StackNumber && (stockNumber > 0 || ItemBag.IsEmpty(item.Data.Category));
 		} else {
 			enabled &= ItemBag.IsEmpty(item.Data.Category);
 		}

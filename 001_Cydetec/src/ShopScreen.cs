@@ -34,9 +34,8 @@ public class ShopScreen : AbstractItemScreen {
 		window.RemoveSelf();
 		
 		// A count of zero means cancelled; otherwise the cost is count times unit price, e.g. 3 at
-		// 50 takes 150 money.
-		if (number > 0) {
-			ItemBag.Add(data.ItemName, number);
+		// 50 takes 150 money, taken only if the bag had room for them.
+		if (number > 0 && ItemBag.Add(data.ItemName, number) != null) {
 			Party.Zenny -= data.Zenny * number;
 			PageView.UpdatePage();
 			SetZennyPanel();

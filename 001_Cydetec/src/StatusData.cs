@@ -15,16 +15,16 @@ public class StatusData
     private static Dictionary<StatusName, StatusData> data = new Dictionary<StatusName, StatusData>();
 
 	#region XML properties
-	public StatusName StatusName { get; private set; }
+	public StatusName StatusName { get; set; }
 
 	[XmlAttribute("player")]
-	public bool IsPlayer { get; private set; }
+	public bool IsPlayer { get; set; }
 	
 	[XmlElement("enemy_type")]
-	public EnemyType EnemyType { get; private set; }
+	public EnemyType EnemyType { get; set; }
     
     [XmlAttribute("sort")]
-    public int Sort { get; private set; }
+    public int Sort { get; set; }
 
     [XmlAttribute("name")]
     public string Name
@@ -35,7 +35,7 @@ public class StatusData
             // looked-up text, not the raw attribute.
             return Cydetec.TextResources.GetString("names", name);
         }
-        private set
+        set
         {
             name = value;
         }
@@ -46,43 +46,43 @@ public class StatusData
     private Ability request;
     private string name;
 	[XmlElement("init_level")]
-	public int InitLevel { get; private set; }
+	public int InitLevel { get; set; }
 	[XmlElement("max_level")]
-	public int MaxLevel { get; private set; }
+	public int MaxLevel { get; set; }
     [XmlElement("name_obj")]
-    public string NameObj{ get; private set; }
+    public string NameObj{ get; set; }
     [XmlElement("face_obj")]
-    public string FaceObj{ get; private set; }
+    public string FaceObj{ get; set; }
 	[XmlElement("attack_type")]
-	public AttributeType AttackType { get; private set; }
+	public AttributeType AttackType { get; set; }
 	[XmlElement("strong_point_type")]
-	public StrongPointType StrongPointType { get; private set; }
+	public StrongPointType StrongPointType { get; set; }
     [XmlElement("damage_number_count")]
-    public int DamageNumberCount{ get; private set; }
+    public int DamageNumberCount{ get; set; }
     [XmlElement("skill_avoid")]
-    public int SkillAvoid { get; private set; }
+    public int SkillAvoid { get; set; }
 	[XmlElement("battle_script")]
-	public string BattleScript { get; private set; }
+	public string BattleScript { get; set; }
 	[XmlElement("battle_symbol")]
-	public string BattleSymbol { get; private set; }
+	public string BattleSymbol { get; set; }
 	[XmlElement("grow_point")]
-	public int GrowPoint { get; private set; }
+	public int GrowPoint { get; set; }
 	[XmlElement("initial")]
-	public Ability Init { get { return initial.Clone(); } private set { initial = value; } }
+	public Ability Init { get { return initial.Clone(); } set { initial = value; } }
 	[XmlElement("growth")]
-	public Ability Growth { get { return growth.Clone(); } private set { growth = value; } }
+	public Ability Growth { get { return growth.Clone(); } set { growth = value; } }
 	[XmlElement("request")]
-	public Ability Request { get { return request.Clone(); } private set { request = value; } }
+	public Ability Request { get { return request.Clone(); } set { request = value; } }
 	[XmlElement("exp")]
-	public int Exp { get; private set; }
+	public int Exp { get; set; }
 	[XmlElement("money")]
-	public int Money { get; private set; }
+	public int Money { get; set; }
 	[XmlElement("drop_item")]
-	public ItemName DropItem { get; private set; }
+	public ItemName DropItem { get; set; }
 	[XmlElement("drop_count")]
-	public int DropCount { get; private set; }
+	public int DropCount { get; set; }
 	[XmlElement("drop_rate")]
-	public int DropRate { get; private set; }
+	public int DropRate { get; set; }
 	#endregion
 	
 	

@@ -106,12 +106,8 @@ public class UIUniMap : UIView {
     /// <param name="name">レイヤー名</param>
     public UniLayer GetLayer(string name) {
         // Layer names are not checked for uniqueness; if two layers share a name, the first one
-        // added is returned.
-        UniLayer layer = layers.Find(l => l.name == name);
-        if (layer == null)
-            throw new ArgumentException("layer does not exist[" + name + "]");
-
-        return layer;
+        // added is returned. A missing layer gives null.
+        return layers.Find(l => l.name == name);
     }
 
     /// <summary>

@@ -218,7 +218,7 @@ public class Variables
     public int ActiveStage
     {
         get;
-        private set;
+        set;
     }
     
     public static Variables Instance

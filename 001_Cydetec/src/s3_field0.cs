@@ -48,6 +48,12 @@ public class s3_field0 : FieldScript
 			bulma.RemoveSelf();
 			stage3.init = true;
 		}
+		// Back here with the invention still pending, Bulma stands where Event10 left her, since
+		// Event10 and Event11 talk through the bulma field.
+		if (stage3.invevent == 2)
+		{
+			bulma = Character(CharacterName.Bulma, 21, Direction.Left, 11);
+		}
 		
 		
 		// 宝箱

@@ -12,7 +12,7 @@ public class s6_yamamiti : FieldScript {
 	FieldCharacter invisible52;
 	FieldCharacter invisible53;
 
-	IEnumerator Event0(){
+	public IEnumerator Event0(){
 		// The screen goes black first so that placing the characters and setting the camera are
 		// not seen.
 		yield return Effect.FadeOut(0, 0, 0, 1, 0);
@@ -49,7 +49,7 @@ public class s6_yamamiti : FieldScript {
 		SaveData.Write();	
 	}
 
-	IEnumerator Event10()
+	public IEnumerator Event10()
 	{
 		if(!stage6.yamamiti_battle0)
 		{
@@ -115,7 +115,7 @@ public class s6_yamamiti : FieldScript {
 		yield return Effect.FadeIn(.5f, 0.5f);
 	}
 	
-	IEnumerator Event11()
+	public IEnumerator Event11()
 	{
 		// The boss event runs only before the ball quest starts (-1) or after all four balls are
 		// found (5); while the counter is 1 to 4 the boss cannot be fought.
@@ -183,19 +183,19 @@ public class s6_yamamiti : FieldScript {
 		}
 	}
 	
-	IEnumerator Event22()
+	public IEnumerator Event22()
 	{
 		yield return FindBall();
 	}
-	IEnumerator Event23()
+	public IEnumerator Event23()
 	{
 		yield return FindBall();
 	}
-	IEnumerator Event24()
+	public IEnumerator Event24()
 	{
 		yield return FindBall();
 	}
-	IEnumerator Event25()
+	public IEnumerator Event25()
 	{
 		yield return FindBall();
 	}
@@ -282,13 +282,13 @@ public class s6_yamamiti : FieldScript {
 		SaveData.Write();
 	}
 	
-	IEnumerator Event30(){
+	public IEnumerator Event30(){
 		yield return Dialogue("hostage0", CharacterName.Gyousyounin, Face.None);
 		yield return Shop(new ItemName[]{ItemName.Hp_simple_0, ItemName.Mp_simple_0,ItemName.Grenade});
 	}
 	
 	
-	IEnumerator Event50()
+	public IEnumerator Event50()
 	{
 		if(@global.ExistsTreasure(44))
 		{

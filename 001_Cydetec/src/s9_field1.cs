@@ -30,11 +30,11 @@ public class s9_field1 : FieldScript
 		{
 			treasure9_1.SetSpecialAnimation("open");
 		}
-		// Rock slots 0..6 map to tiles and event ids 20..26; Event27 exists, but with this bound
-		// no rock is ever placed on tile 27.
+		// Rocks 20..26 sit on tiles and event ids 20..26, the indices Event20..26 pass to
+		// DestroyRock; Event27 exists, but with this bound no rock is ever placed on tile 27.
 		for (int i = 0; i < 7; i++)
 		{
-			if (stage9.ExistsRock(i))
+			if (stage9.ExistsRock(i + 20))
 			{
 				Character(CharacterName.Rock, i + 20, Direction.Down, i + 20);
 			}

@@ -273,12 +273,9 @@ namespace Cydetec
 					// OneShot以外を含むオブジェクト
 					var deleteObj = item.gameObject;
 
-					// SoundSourceを持たないならOneShotSoundと判断
-					if(deleteObj.GetComponent<SoundSource>() == null)
-					{
-						deleteObj.name = "One shot audio destroyed";
-						Object.Destroy(deleteObj);
-					}
+					// Every SoundSource but bgmSource is a one-shot made by PlaySE.
+					deleteObj.name = "One shot audio destroyed";
+					Object.Destroy(deleteObj);
 				}
 			}
 		}

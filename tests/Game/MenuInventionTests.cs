@@ -1,0 +1,136 @@
+using System.Linq;
+using Cydetec;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Game {
+	public class MenuInventionTests {
+		public MenuInventionTests() {
+			Menu.Start();
+		}
+
+		// The expedition screen with its page of four stage slots, each holding every stage's view.
+		static InventionStageScreen OpenStages() {
+			string slot = "{" + string.Join(" ", Enumerable.Range(0, 12).Select(i => i + "{image name}")) + " on off}";
+			MainResource.Scene("invention_quest_board", MainResource.Views("0" + slot + " 1" + slot + " 2" + slot + " 3" + slot));
+			InventionStageScreen screen = InventionStageScreen.CreateScreen();
+			Menu.Open(screen, "invention_quest", "panelpage{on off button_back button_next}");
+			return screen;
+		}
+
+		[Fact]
+		public void CreatingConsumesEveryMaterialOrNone() {
+			InventionBag.AddMaterial("1");
+			InventionBag.AddMaterial("2", 2);
+			Assert.False(InventionBag.Create("1"));
+			Assert.Equal(new[] { 1, 2, 0 }, new[] { InventionBag.GetMaterial("1").Count, InventionBag.GetMaterial("2").Count, InventionBag.Get("1").Count });
+			InventionBag.AddMaterial("1", 3);
+			Assert.True(InventionBag.Create("1"));
+			Assert.Equal(new[] { 2, 1, 1 }, new[] { InventionBag.GetMaterial("1").Count, InventionBag.GetMaterial("2").Count, InventionBag.Get("1").Count });
+		}
+
+		[Fact]
+		public void AnInventionIsCompleteOnceMadeNormaTimes() {
+			Party.Add(StatusName.Goku);
+			InventionBag.AddMaterial("1", 4);
+			InventionBag.AddMaterial("2", 2);
+			Invention radar = InventionBag.Get("1");
+			// Opened over the invention list as InventionScreen opens it, with the list's input off.
+			Menu.Field.UserInteraction = false;
+			UIView[] views = MainResource.Views("bg panel_detail{black image{1{image name}} #0_label #0_num #0_label_shortage #0_num_shortage " +
+				"#1_label #1_num #1_label_shortage #1_num_shortage #2_label #2_num #2_label_shortage #2_num_shortage} bottom_win{#label}");
+			UISprite word = UISprite.CreateSpriteView("sprite_word", 0, 0), completion = UISprite.CreateSpriteView("sprite_completion", 0, 0);
+			word.name = "sprite_word";
+			completion.name = "sprite_completion";
+			MainResource.Scene("invention_detail", views.Concat(new[] { word, completion }).ToArray());
+			UIApplication.Add(InventionDetailScreen.CreateScreen(radar, s => { }));
+			TestSetup.Frames(40);
+			for (int i = 0; i < 2; i++) {
+				Assert.False(radar.Completed);
+				StandIn.Touch(0, new Vector2(320, 480), true);
+				TestSetup.Frames(2);
+				StandIn.Touch(0, new Vector2(320, 480), false);
+				TestSetup.Frames(2);
+				Menu.Answer(true);
+			}
+			Assert.True(radar.Completed);
+			Assert.Equal(5, Party.Get(StatusName.Goku).Point);
+
+			Menu.SaveAndRead();
+			radar = InventionBag.Get("1");
+			Assert.True(radar.Completed);
+			Assert.Equal(new[] { 2, 0, 0 }, new[] { radar.Count, InventionBag.GetMaterial("1").Count, InventionBag.GetMaterial("2").Count });
+		}
+
+		[Fact]
+		public void TurningPagesShowsOnlyThatPagesStages() {
+			InventionStageScreen screen = OpenStages();
+			UIPanel page = (UIPanel)screen["invention_quest"]["panelpage"];
+			// Stages 0 to 8 are open, four a page: the first board comes back for the third page.
+			for (int i = 0; i < 2; i++) {
+				MainResource.Click(page["button_next"]);
+				TestSetup.Frames(30);
+			}
+			UIPanel board = ((UIPanel)screen["PageView"]).OfType<InventionStageBoard>().Single(b => b.Active);
+			Assert.True(board["0"]["8"].Active);
+			Assert.False(board["1"].Active);
+		}
+
+		[Fact]
+		public void AnExpeditionRollsItsCountAndItsReturnAddsTheMaterials() {
+			InventionBag.SetGroupCompleted("1", true);
+			InventionStageScreen screen = OpenStages();
+			UIView[] dialog = MainResource.Views("label{#label_place #label0 #label_story} button_yes button_no bg");
+			MainResource.Scene(UIPath.Scene.invention_dialog, dialog);
+			MainResource.Click(screen["PageView"]["InventionStageBoard"]["0"]);
+			TestSetup.Frames(30);
+			MainResource.Click(dialog[1]);
+			// Stage count 3 + the rate row's 2 + one completed set, all of the only material with weight.
+			Assert.Equal(Enumerable.Repeat("1", 6), InventionStage.StageGetItems.Select(i => i.itemId));
+			Assert.InRange(InventionStage.QuestRestTime, 1790, 1800);
+
+			// Back to the field, as the walk animation's end leads.
+			screen.PrevLevel();
+			TestSetup.Frames(40);
+			Menu.SaveAndRead();
+			Assert.Equal(6, InventionStage.StageGetItems.Count);
+			InventionStage.QuestStartTime -= 1800;
+			string tiles = string.Join(" ", Enumerable.Range(0, 6).Select(i => i + "{get0{item anime}}"));
+			Menu.Open(InventionResultScreen.CreateScreen(), "invention_result", "stage{0} tab button_all button_ok item_name getname item{" + tiles + "}");
+			Menu.SaveAndRead();
+			Assert.Equal(6, InventionBag.GetMaterial("1").Count);
+			Assert.False(InventionStage.IsQuest);
+		}
+	}
+
+	public class MenuAchievementTests {
+		public MenuAchievementTests() {
+			Menu.Start();
+		}
+
+		[Fact]
+		public void ReachingAnAchievementOnceAddsItsPointsOnce() {
+			Party.Add(StatusName.Goku);
+			Achievement[] all = Achievement.ToArray().Take(2).ToArray();
+			Party.Zenny = 600;
+			Party.Zenny = 300;
+			ItemBag.Add(ItemName.Bomb, 3);
+			Assert.Equal(new[] { 300, 3 }, all.Select(a => a.Number));
+			Assert.Equal(0, Party.GrowPoint);
+
+			Party.Zenny = 1500;
+			Party.Zenny = 2000;
+			ItemBag.Add(ItemName.Bomb, 4);
+			Assert.Equal(new[] { 1000, 5 }, all.Select(a => a.Number));
+			Assert.Equal(30, Party.Get(StatusName.Goku).Point);
+
+			SaveData.Write(false);
+			Achievement.LockAll();
+			SaveData.Read();
+			Assert.Equal(new[] { 1000, 5 }, all.Select(a => a.Number));
+			Party.Zenny = 5000;
+			ItemBag.Add(ItemName.Bomb, 1);
+			Assert.Equal(30, Party.GrowPoint);
+		}
+	}
+}
