@@ -473,12 +473,7 @@ public class BattleAIScript : BattleScriptBase
         else
         {
             // ループパターン
-            // The list may have been shortened by RemovePatternFromHpMp since the last pick.
-            if (patternIndex >= ActionPattern.Count)
-            {
-                patternIndex = 0;
-            }
-            var pattern = ActionPattern[patternIndex];
+            var pattern = ActionPattern[patternIndex % ActionPattern.Count];
             patternIndex++;
             if (patternIndex >= ActionPattern.Count)
             {

@@ -22,8 +22,7 @@ public class s3_field0 : FieldScript
 		{
 			yield return Effect.FadeOut(0, 0, 0, 1, 0);
 			goku.Dir = Direction.Right;
-			// This local hides the bulma field, so the field stays unset here and Event10 creates
-			// its own Bulma.
+			// This local hides the bulma field.
 			FieldCharacter bulma = Character(CharacterName.Bulma, 9, Direction.Left);
 			yield return SetCamera(goku.TileX + 1, goku.TileY, 0);
 			

@@ -1,4 +1,4 @@
-// Stands in for Unity 4's engine API: the host's entry points (not Unity API), as agreed in STANDIN_API.md.
+// Stands in for Unity 4's engine API: the host's entry points (not Unity API).
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -22,7 +22,7 @@ namespace UnityEngine
 		public static void Key(KeyCode key) { Input.QueueKey(key); }
 		public static void Reset() { Engine.Reset(); }
 
-		// Beyond the agreed ones: the application goes to or returns from the background (OnApplicationPause),
+		// The application goes to or returns from the background (OnApplicationPause),
 		// whether Application.Quit was called, and the URLs Application.OpenURL was given.
 		public static void Pause(bool paused) { Engine.SendAll("OnApplicationPause", paused); }
 		public static bool QuitCalled { get { return Application.quitCalled; } }

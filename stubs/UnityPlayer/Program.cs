@@ -29,7 +29,7 @@ static class Program
 		}) { IsBackground = true }.Start();
 
 		float wait = 0;
-		while (true) {
+		while (!StandIn.QuitCalled) {
 			string line = null;
 			if (wait <= 0 && !input.TryTake(out line) && input.IsCompleted) return;
 			var cmd = (line ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -43,7 +43,7 @@ static class Program
 					break;
 				case "back": StandIn.Key(KeyCode.Escape); break;
 				case "wait": wait = Number(cmd[1]); break;
-				case "quit": return;
+				case "quit": Application.Quit(); return;
 				default: Console.WriteLine("? " + line); break;
 			}
 			wait -= Frame();

@@ -44,7 +44,7 @@ namespace Tests.Framework {
 		public void TextTablesReadKeysCommentsAndFollowingLines() {
 			Assert.Equal("Hello", TextResources.GetString("greet", "hello"));
 			Assert.Equal("roses\nare red", TextResources.GetString("greet", "poem"));
-			Assert.Equal("Bye, Goku", TextResources.GetReplaceString("greet", "bye", "%N", "Goku"));
+			Assert.Equal("Bye, Hana", TextResources.GetReplaceString("greet", "bye", "%N", "Hana"));
 			Assert.Equal("Hello!", TextResources.GetFormat("@file[greet, hello]!"));
 			Assert.Contains(TextResources.GetRandom("greet"), new[] { "Hello", "Bye, %N", "roses\nare red" });
 			Assert.True(TextResources.Exists("greet", "bye"));
@@ -87,13 +87,13 @@ namespace Tests.Framework {
 			Assert.True(CydetecFile.Read("plain.bin", out read));
 			Assert.Equal(data, read);
 
-			Assert.True(CydetecFile.WriteObfuscation("save.bin", "Goku"));
+			Assert.True(CydetecFile.WriteObfuscation("save.bin", "Hana"));
 			string text;
 			Assert.True(CydetecFile.ReadObfuscation("save.bin", out text));
-			Assert.Equal("Goku", text);
+			Assert.Equal("Hana", text);
 			string path = Path.Combine(CydetecFile.GetDataPath(), "save.bin");
 			byte[] raw = File.ReadAllBytes(path);
-			Assert.DoesNotContain("Goku", System.Text.Encoding.Unicode.GetString(raw));
+			Assert.DoesNotContain("Hana", System.Text.Encoding.Unicode.GetString(raw));
 
 			// A changed byte fails the checksum.
 			raw[raw.Length - 5] ^= 1;
