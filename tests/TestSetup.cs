@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using Cydetec;
 using UnityEngine;
 
@@ -43,6 +44,18 @@ namespace Tests {
 			for (int i = 0; i < n; i++) {
 				StandIn.Frame();
 			}
+		}
+
+		/// <summary>
+		/// Frames until done holds, at most maxFrames, each followed by sleep ms of real time (for a
+		/// server that answers in real time); fails if it never holds.
+		/// </summary>
+		public static void Until(Func<bool> done, int maxFrames = 1500, int sleep = 0) {
+			for (int i = 0; i < maxFrames && !done(); i++) {
+				StandIn.Frame();
+				Thread.Sleep(sleep);
+			}
+			Xunit.Assert.True(done());
 		}
 	}
 }

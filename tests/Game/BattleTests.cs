@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Cydetec;
 using Tests.Framework;
 using UnityEngine;
@@ -43,34 +41,22 @@ namespace Tests.Game {
 				"attackDataForBoss", Row<AttackData>("damageType", "Normal", "hitRate", 100));
 		}
 
-		static ItemRef Items(string tag, params ItemData[] rows) {
-			return MainResource.Tagged<ItemRef>(tag, "items", rows.Select(r => {
-				ItemAsset a = MainResource.Asset<ItemAsset>("data", r);
-				a.name = (r.IsItem ? r.ItemName.ToString() : r.SkillName.ToString()).ToLower();
-				return a;
-			}).ToList());
-		}
-
 		/// <summary>
 		/// The tables, party and bag as a fresh start finds them (the main_resource scene's tables
 		/// are read once and kept).
 		/// </summary>
 		public static void End() {
-			foreach (Type t in new[] { typeof(EncountData), typeof(EnemyGroupData), typeof(BattlePositionData), typeof(EncountConditionData),
-				typeof(BattleConditionData), typeof(BattleActionData), typeof(BattleActionPatternData), typeof(StrongPointRate) }) {
-				t.GetField("dataMap", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			}
-			((List<Status>)typeof(Party).GetProperty("Members", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-			Party.Init();
-			ItemBag.Read(new BinaryReader(new MemoryStream(new byte[4])));
+			MainResource.Reread(typeof(EncountData), typeof(EnemyGroupData), typeof(BattlePositionData), typeof(EncountConditionData),
+				typeof(BattleConditionData), typeof(BattleActionData), typeof(BattleActionPatternData), typeof(StrongPointRate));
+			MainResource.EmptySaveSections();
 		}
 
 		public static void Start() {
 			TestSetup.Start();
 			AppInfo.Debug = false;
 			Cydetec.Random.Seed = 7;
+			MainResource.Data();
 			End();
-			MainResource.Tagged<DataRef>("data", "achievements", MainResource.Asset<AchievementAsset>("data", new Achievement[0]));
 			MainResource.Tagged<BattleRef>("battle_res",
 				"encountData", Table<SerializeEncountData>(Encount("win", "normal", "one", "start"), Encount("lose", "normal", "boss"), Encount("escape", "LastBoss", "one")),
 				"enemyGroupData", Table<SerializeEnemyGroupData>(Row<EnemyGroupData>("id", "one", "battle_character_id", "mohikan", "active", true),
@@ -92,11 +78,10 @@ namespace Tests.Game {
 				"strongPointRate", Table<SerializeStrongPointRate>(Row<StrongPointRate>("attack_id", "random", "defence_id", "random", "rate", 100),
 					Row<StrongPointRate>("attack_id", "speed", "defence_id", "random", "rate", 150)));
 			// A skill whose sleep lands on bosses only: its own list for them, rate 0 for the others.
-			Items("skill", Skill("Kamehameha", 5, 30), Skill("Rr_murasaki_03_sleep", 0, 0, new[] { new ConditionParamData(ConditionId.Sleep, false, 0, 2) },
+			MainResource.Items("skill", Skill("Kamehameha", 5, 30), Skill("Rr_murasaki_03_sleep", 0, 0, new[] { new ConditionParamData(ConditionId.Sleep, false, 0, 2) },
 				new[] { new ConditionParamData(ConditionId.Sleep, false, 100, 2) }));
-			Items("item", Row<ItemData>("unique", "Hp_simple_0", "isItem", true, "displayName", "hp_simple_0", "stack", 9, "canStack", true, "itemCategory", "Battle",
+			MainResource.Items("item", Row<ItemData>("unique", "Hp_simple_0", "isItem", true, "displayName", "hp_simple_0", "stack", 9, "canStack", true, "itemCategory", "Battle",
 				"actionType", "Item", "target", "Friend"));
-			Party.Zenny = 0;
 			Party.Add(StatusName.Goku);
 			Party.AddActive(StatusName.Goku);
 		}
@@ -158,13 +143,6 @@ namespace Tests.Game {
 			TestSetup.Frames(1);
 			Ui.Tap(view.WorldPosition.x, view.WorldPosition.y);
 		}
-
-		public static bool RunUntil(Func<bool> done, int frames = 3000) {
-			for (int i = 0; i < frames && !done(); i++) {
-				TestSetup.Frames(1);
-			}
-			return done();
-		}
 	}
 
 	public class BattleRunTests : IDisposable {
@@ -203,17 +181,17 @@ namespace Tests.Game {
 				Img("gauge_exp_bg"), Img("gauge_exp0"), Named(UISprite.CreateSpriteView("sprites/levelup", 0, 0, 0), "levelup"), BattleWorld.Panel("chara", BattleWorld.Box("face"), BattleWorld.Box("name"))),
 				Slot("1"), Slot("2"), BattleWorld.Panel("stock_money", Num("num")), BattleWorld.Box("get"), Num("num_money"), Num("num_exp"), BattleWorld.Box("bg"));
 
-			Assert.True(BattleWorld.RunUntil(() => battle.Data.Turn == 1));
+			TestSetup.Until(() => battle.Data.Turn == 1, 3000);
 			BattleCharacter enemy = battle.Script.EnemyCharaList[0];
 			Assert.Equal(new[] { 400f, 120f }, new[] { battle.Script.PlayerCharaList[0].X, enemy.X });
 			Assert.True(battle.Script.PlayerCharaList[0].ConditionManager.Exist(ConditionId.Power_up));
 
-			Assert.True(BattleWorld.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(ResultScreen)) != null));
+			TestSetup.Until(() => UnityEngine.Object.FindObjectOfType(typeof(ResultScreen)) != null, 3000);
 			Assert.False(enemy.IsLive());
 			Assert.True(battle.Data.Turn > 2);
 			Assert.True(goku.Hp < goku.HpMax);
 			Assert.Equal(2, ItemBag.Number(ItemData.Get(ItemName.Hp_simple_0)));
-			Assert.True(BattleWorld.RunUntil(() => goku.Exp == 24));
+			TestSetup.Until(() => goku.Exp == 24, 3000);
 			Assert.Equal(1, goku.Level);
 			Assert.Equal(100, Party.Zenny);
 		}
@@ -227,10 +205,10 @@ namespace Tests.Game {
 			UIView label = BattleWorld.Label("label"), bg = BattleWorld.Box("bg"), chapter = BattleWorld.Box("button_chapter", 420, 500);
 			MainResource.Scene("dialog_result", label, bg, BattleWorld.Box("button_retrial", 220, 500), chapter).UserInteraction = true;
 
-			Assert.True(BattleWorld.RunUntil(() => ((UILabel)label).Text == "やりなおしますか？" && bg.Active && InputDevice.Enabled));
+			TestSetup.Until(() => ((UILabel)label).Text == "やりなおしますか？" && bg.Active && InputDevice.Enabled, 3000);
 			Assert.False(battle.Script.PlayerCharaList[0].IsLive());
 			BattleWorld.Tap(chapter);
-			Assert.True(BattleWorld.RunUntil(() => battle == null && UIApplication.Get("ChapterScreen") != null));
+			TestSetup.Until(() => battle == null && UIApplication.Get("ChapterScreen") != null, 3000);
 		}
 
 		[Fact]
@@ -238,12 +216,12 @@ namespace Tests.Game {
 			BattleScreenData.AutoBattled = true;
 			BattleScreen battle = BattleWorld.Open("escape", out UIScreen field);
 			// A last boss turns auto off, so the player's turn waits on the command tabs.
-			Assert.True(BattleWorld.RunUntil(() => battle.Script != null && battle.Script.NowChara != null && battle["battle_tab"]["select"]["button_04"].Active));
+			TestSetup.Until(() => battle.Script != null && battle.Script.NowChara != null && battle["battle_tab"]["select"]["button_04"].Active, 3000);
 			Assert.False(BattleScreenData.AutoBattled);
 			BattleCharacter enemy = battle.Script.EnemyCharaList[0];
 			BattleWorld.Tap(battle["battle_tab"]["select"]["button_04"]);
 
-			Assert.True(BattleWorld.RunUntil(() => battle == null && field.Active && field.Status == UIScreen.ScreenStatus.Update));
+			TestSetup.Until(() => battle == null && field.Active && field.Status == UIScreen.ScreenStatus.Update, 3000);
 			Assert.Equal(enemy.HpMax, enemy.Hp);
 			Assert.Equal(new[] { 0, 0, 0 }, new[] { Party.GetActive(0).Exp, Party.Zenny, ItemBag.Number(ItemData.Get(ItemName.Hp_simple_0)) });
 		}
@@ -260,7 +238,7 @@ namespace Tests.Game {
 			BattleWorld.Start();
 			BattleScreenData.AutoBattled = false;
 			battle = BattleWorld.Open("lose", out _);
-			BattleWorld.RunUntil(() => battle.Data.Turn == 1 && battle.Script.NowChara != null);
+			TestSetup.Until(() => battle.Data.Turn == 1 && battle.Script.NowChara != null, 3000);
 			goku = battle.Script.PlayerCharaList[0];
 			enemy = battle.Script.EnemyCharaList[0];
 		}
@@ -296,7 +274,7 @@ namespace Tests.Game {
 		public void ABossOnlyConditionRollsItsOwnRate() {
 			// As the skill menu's target choice starts it.
 			battle.Script.StartAction(goku, BattleActionType.Skill, new List<BattleCharacter> { enemy }, ItemData.Get(SkillName.Rr_murasaki_03_sleep));
-			Assert.True(BattleWorld.RunUntil(() => enemy.ConditionManager.Exist(ConditionId.Sleep), 600));
+			TestSetup.Until(() => enemy.ConditionManager.Exist(ConditionId.Sleep), 600);
 		}
 
 		[Fact]

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using Cydetec;
 using Tests.Framework;
 using UnityEngine;
@@ -54,15 +53,6 @@ namespace Tests.Game {
 			data.GetType().GetField("smap_enable").SetValue(data, smap);
 		}
 
-		// Frames until the condition holds; the server answers in real time.
-		static void Until(Func<bool> done) {
-			for (int i = 0; i < 5000 && !done(); i++) {
-				StandIn.Frame();
-				Thread.Sleep(1);
-			}
-			Assert.True(done());
-		}
-
 		static bool Loaded() {
 			return CydetecResources.LoadDownloads("strings/stage_names") != null;
 		}
@@ -90,7 +80,7 @@ namespace Tests.Game {
 		[Fact]
 		public void DownloadScreenReadsTheListAndLoadsEachBundle() {
 			UIPanel progress = Download();
-			Until(Loaded);
+			TestSetup.Until(Loaded, 5000, 1);
 
 			Assert.Equal(new[] { "base/text.1.unity3d" }, DownloadData.GetDownloads().Select(d => d.Name));
 			Assert.Equal("1", (progress["now"] as UILabel).Text);
@@ -101,13 +91,13 @@ namespace Tests.Game {
 		[Fact]
 		public void DownloadScreenWithTheServerDownRestoresTheLastList() {
 			Download();
-			Until(Loaded);
+			TestSetup.Until(Loaded, 5000, 1);
 			server.Stop();
 			CydetecResources.UnloadAssetsBundle();
 			DownloadData.Read("<downloads/>", false);
 
 			Download();
-			Until(Loaded);
+			TestSetup.Until(Loaded, 5000, 1);
 			Assert.Equal(new[] { "base/text.1.unity3d" }, DownloadData.GetDownloads().Select(d => d.Name));
 		}
 
@@ -117,7 +107,7 @@ namespace Tests.Game {
 			File.Copy(Path.Combine(folder, "download/base/text.1.unity3d"), Path.Combine(folder, "download/other/extra.2.unity3d"));
 			Settings(port, port, true);
 			UIPanel progress = Download();
-			Until(Loaded);
+			TestSetup.Until(Loaded, 5000, 1);
 
 			Assert.Equal("1", (progress["max"] as UILabel).Text);
 			Assert.StartsWith("1:", (CydetecResources.Load("strings/stage_names") as TextAsset).text);
@@ -128,7 +118,7 @@ namespace Tests.Game {
 			File.WriteAllText(Path.Combine(folder, "maintenance"), "");
 			Settings(port, port, true);
 			Download();
-			Until(() => UIApplication.Get("OKWindow") != null);
+			TestSetup.Until(() => UIApplication.Get("OKWindow") != null, 5000, 1);
 			Assert.Null(UIApplication.Get("YesNoWindow"));
 		}
 
@@ -140,7 +130,7 @@ namespace Tests.Game {
 				image + root + "old,320,300,0,top,2000/1/1," + day(-2) + "\n" +
 				image + root + "today,320,600,0,top," + day(-1) + "," + day(1) + "\n");
 			Banners.EnableBanner = true;
-			Until(() => UIApplication.Get("BannerImage") != null);
+			TestSetup.Until(() => UIApplication.Get("BannerImage") != null, 5000, 1);
 
 			Ui.Tap(330, 610);
 			Assert.Equal(root + "today", StandIn.OpenedURLs.Last());

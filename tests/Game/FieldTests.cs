@@ -18,44 +18,25 @@ namespace Tests.Game {
 			TestSetup.Start();
 			AppInfo.Debug = false;
 			Cydetec.Random.Seed = 1;
-			typeof(StageData).GetField("stages", Static).SetValue(null, null);
-			typeof(EncountData).GetField("dataMap", Static).SetValue(null, null);
+			MainResource.Reread(typeof(EncountData));
 			typeof(Variables).GetField("instance", Static).SetValue(null, Activator.CreateInstance(typeof(Variables), true));
 			FieldCharacterData.Clear();
 			SaveData.ClearFieldBuffer();
 			// The BGM the stage select or the previous map left playing.
 			SoundPlayer.PlayBGM("Sounds/bgm/b_field");
-			MainResource.Tagged<DataRef>("data",
-				"stages", MainResource.Asset<StageAsset>("data", new[] { Stage(2, 1, 3), Stage(3, 1, 4), Stage(9, 3, 10), Stage(13, 4, 14), Stage(14, 5, 15) }),
-				"achievements", MainResource.Asset<AchievementAsset>("data", new Achievement[0]));
-			ItemData item = new ItemData();
-			MainResource.Set(item, "unique", "Treasurerader");
-			MainResource.Set(item, "isItem", true);
-			MainResource.Set(item, "displayName", "treasurerader");
-			MainResource.Set(item, "itemCategory", "Normal");
-			ItemAsset asset = MainResource.Asset<ItemAsset>("data", item);
-			asset.name = "treasurerader";
-			MainResource.Tagged<ItemRef>("item", "items", new System.Collections.Generic.List<ItemAsset> { asset });
+			MainResource.Data(Stage(2, 1, 3), Stage(3, 1, 4), Stage(9, 3, 10), Stage(13, 4, 14), Stage(14, 5, 15));
+			MainResource.Items("item", MainResource.Row<ItemData>("unique", "Treasurerader", "isItem", true, "displayName", "treasurerader", "itemCategory", "Normal"));
 			MainResource.Tagged<BattleRef>("battle_res", "encountData", MainResource.Asset<SerializeEncountData>("datas", new[] {
 				Encount("stage02_field01", "a"), Encount("stage02_field01", "b"), Encount("stage09_field01", "c"), Encount("stage02_field01_sboss_01", "d") }));
-			SaveTests.EmptySections();
+			MainResource.EmptySaveSections();
 		}
 
 		static StageData Stage(int index, int chapter, int next) {
-			StageData s = new StageData();
-			MainResource.Set(s, "index", index.ToString());
-			MainResource.Set(s, "chapter", chapter);
-			MainResource.Set(s, "next", next);
-			return s;
+			return MainResource.Row<StageData>("index", index.ToString(), "chapter", chapter, "next", next);
 		}
 
 		static EncountData Encount(string id, string group) {
-			EncountData e = new EncountData();
-			MainResource.Set(e, "id", id);
-			MainResource.Set(e, "enemy_group_id", group);
-			MainResource.Set(e, "rate", 1);
-			MainResource.Set(e, "bgm", "b_battle");
-			return e;
+			return MainResource.Row<EncountData>("id", id, "enemy_group_id", group, "rate", 1, "bgm", "b_battle");
 		}
 
 		/// <summary>
@@ -106,7 +87,7 @@ namespace Tests.Game {
 				TestSetup.Frames(1);
 			}
 			from.NextLevel(field);
-			Until(() => field.Player != null && field.Status == UIScreen.ScreenStatus.Update && !Executor(field).Exists);
+			TestSetup.Until(() => field.Player != null && field.Status == UIScreen.ScreenStatus.Update && !Executor(field).Exists);
 			return field;
 		}
 
@@ -140,13 +121,6 @@ namespace Tests.Game {
 
 		public static FieldCharacter At(FieldScreen field, int tx, int ty) {
 			return field.LayerPanel.Characters.FirstOrDefault(c => c.TileX == tx && c.TileY == ty);
-		}
-
-		public static void Until(Func<bool> done, int frames = 1500) {
-			for (int i = 0; i < frames && !done(); i++) {
-				StandIn.Frame();
-			}
-			Assert.True(done());
 		}
 
 		/// <summary>
@@ -203,11 +177,11 @@ namespace Tests.Game {
 
 			FieldWorld.Tap(field, 5, 1, 2);
 			Assert.False(field.ActiveMenu);
-			FieldWorld.Until(() => field.ActiveMenu);
+			TestSetup.Until(() => field.ActiveMenu);
 			Assert.Equal(new Vector2(5, 1), field.Player.TilePosition);
 
 			FieldWorld.Tap(field, 15, 1, 2);
-			FieldWorld.Until(() => field.ActiveMenu);
+			TestSetup.Until(() => field.ActiveMenu);
 			Assert.Equal(new Vector2(11, 1), field.Player.TilePosition);
 		}
 	}
@@ -223,13 +197,13 @@ namespace Tests.Game {
 			Assert.Equal("s2_field", new System.IO.BinaryReader(new System.IO.MemoryStream(SaveData.FieldBuffer)).ReadString());
 
 			FieldWorld.Tap(field, 2, 1, 2);
-			FieldWorld.Until(() => field.Next is BattleScreen && field.Next.Status == UIScreen.ScreenStatus.Update);
+			TestSetup.Until(() => field.Next is BattleScreen && field.Next.Status == UIScreen.ScreenStatus.Update);
 			Assert.Equal(UIScreen.ScreenStatus.Closed, field.Status);
 			Assert.False(Variables.Instance.stage2.field_enemy0);
 			SaveData.Delete();
 
 			field.Next.PrevLevel();
-			FieldWorld.Until(() => field.ActiveMenu);
+			TestSetup.Until(() => field.ActiveMenu);
 			Assert.True(Variables.Instance.stage2.field_enemy0);
 			Assert.True(SaveData.Exists);
 		}
@@ -241,7 +215,7 @@ namespace Tests.Game {
 			Assert.Same(FieldWorld.At(field, 3, 1), FieldWorld.Field(field, "bulma"));
 
 			FieldWorld.Tap(field, 2, 1, 2);
-			FieldWorld.Until(() => field.ActiveMenu && field.Player.TilePosition == new Vector2(1, 2));
+			TestSetup.Until(() => field.ActiveMenu && field.Player.TilePosition == new Vector2(1, 2));
 		}
 	}
 
@@ -259,9 +233,9 @@ namespace Tests.Game {
 			Map();
 			FieldScreen field = FieldWorld.Enter("s9_field1");
 			FieldWorld.Tap(field, 1, 3);
-			FieldWorld.Until(() => field.ActiveMenu && FieldWorld.At(field, 1, 3) == null);
+			TestSetup.Until(() => field.ActiveMenu && FieldWorld.At(field, 1, 3) == null);
 			FieldWorld.Tap(field, 3, 3);
-			FieldWorld.Until(() => field.ActiveMenu && !Variables.Instance.global.ExistsTreasure(6));
+			TestSetup.Until(() => field.ActiveMenu && !Variables.Instance.global.ExistsTreasure(6));
 			Vector2 at = field.Player.TilePosition;
 
 			Map();
@@ -288,13 +262,13 @@ namespace Tests.Game {
 			FieldEncount.Set("stage02_field01", 100);
 
 			FieldWorld.Tap(field, 4, 1, 2);
-			FieldWorld.Until(() => field.Next is BattleScreen && field.Next.Status == UIScreen.ScreenStatus.Update);
+			TestSetup.Until(() => field.Next is BattleScreen && field.Next.Status == UIScreen.ScreenStatus.Update);
 			Assert.Equal(new Vector2(2, 1), field.Player.TilePosition);
 			Assert.Equal("stage02_field01", FieldEncount.Data.Id);
 			SaveData.Delete();
 
 			field.Next.PrevLevel();
-			FieldWorld.Until(() => field.ActiveMenu && field.Status == UIScreen.ScreenStatus.Update);
+			TestSetup.Until(() => field.ActiveMenu && field.Status == UIScreen.ScreenStatus.Update);
 			Assert.True(SaveData.Exists);
 		}
 	}
@@ -308,7 +282,7 @@ namespace Tests.Game {
 			FieldScreen field = FieldWorld.Enter("s13_field1");
 
 			FieldWorld.Tap(field, 2, 1, 2);
-			FieldWorld.Until(() => UIApplication.Get("StageScreen") != null);
+			TestSetup.Until(() => UIApplication.Get("StageScreen") != null);
 			Assert.True(StageData.Get(13).IsClear);
 			Assert.True(StageData.Get(14).IsAppear);
 			Assert.Equal(1, StageData.GetClearCount(4));
@@ -326,10 +300,10 @@ namespace Tests.Game {
 			window.Finished += w => finished = true;
 			UIApplication.Add(window);
 
-			FieldWorld.Until(() => label.Text == "ab");
-			FieldWorld.Until(() => label.Text == "abc\n");
+			TestSetup.Until(() => label.Text == "ab");
+			TestSetup.Until(() => label.Text == "abc\n");
 			Ui.Tap(320, 480);
-			FieldWorld.Until(() => label.Text == "d<color=#ff0000>e</color>");
+			TestSetup.Until(() => label.Text == "d<color=#ff0000>e</color>");
 			Ui.Tap(320, 480);
 			Assert.True(finished);
 		}
@@ -350,10 +324,10 @@ namespace Tests.Game {
 			UILabel label = FieldWorld.MessageScene();
 
 			Ui.Tap(320, 880);
-			FieldWorld.Until(() => label.Text == "くまを倒す発明をしないとね！");
+			TestSetup.Until(() => label.Text == "くまを倒す発明をしないとね！");
 			Assert.False(field.ActiveMenu);
 			Ui.Tap(320, 480);
-			FieldWorld.Until(() => field.ActiveMenu);
+			TestSetup.Until(() => field.ActiveMenu);
 			var tables = (System.Collections.IDictionary)typeof(TextResources).GetField("files", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 			Assert.False(tables.Contains("dialogue/hint03"));
 		}

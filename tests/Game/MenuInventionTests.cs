@@ -19,17 +19,6 @@ namespace Tests.Game {
 		}
 
 		[Fact]
-		public void CreatingConsumesEveryMaterialOrNone() {
-			InventionBag.AddMaterial("1");
-			InventionBag.AddMaterial("2", 2);
-			Assert.False(InventionBag.Create("1"));
-			Assert.Equal(new[] { 1, 2, 0 }, new[] { InventionBag.GetMaterial("1").Count, InventionBag.GetMaterial("2").Count, InventionBag.Get("1").Count });
-			InventionBag.AddMaterial("1", 3);
-			Assert.True(InventionBag.Create("1"));
-			Assert.Equal(new[] { 2, 1, 1 }, new[] { InventionBag.GetMaterial("1").Count, InventionBag.GetMaterial("2").Count, InventionBag.Get("1").Count });
-		}
-
-		[Fact]
 		public void AnInventionIsCompleteOnceMadeNormaTimes() {
 			Party.Add(StatusName.Goku);
 			InventionBag.AddMaterial("1", 4);
@@ -55,11 +44,14 @@ namespace Tests.Game {
 			}
 			Assert.True(radar.Completed);
 			Assert.Equal(5, Party.Get(StatusName.Goku).Point);
+			// Short of the second material: the first, though enough, is not taken.
+			InventionBag.AddMaterial("1", 2);
+			Assert.False(InventionBag.Create("1"));
 
 			Menu.SaveAndRead();
 			radar = InventionBag.Get("1");
 			Assert.True(radar.Completed);
-			Assert.Equal(new[] { 2, 0, 0 }, new[] { radar.Count, InventionBag.GetMaterial("1").Count, InventionBag.GetMaterial("2").Count });
+			Assert.Equal(new[] { 2, 2, 0 }, new[] { radar.Count, InventionBag.GetMaterial("1").Count, InventionBag.GetMaterial("2").Count });
 		}
 
 		[Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Cydetec;
 using UnityEngine;
@@ -15,13 +14,11 @@ namespace Tests.Game {
 	static class Menu {
 		public static UIScreen Field;
 
-		public static ItemAsset Item(string name, string category, bool stack, int number, int zenny, int sort, Ability effect = null, string members = "", Ability need = null, int mp = 0) {
-			ItemAsset asset = MainResource.Asset<ItemAsset>("data", MainResource.Row<ItemData>("unique", name, "isItem", category != null,
+		public static ItemData Item(string name, string category, bool stack, int number, int zenny, int sort, Ability effect = null, string members = "", Ability need = null, int mp = 0) {
+			return MainResource.Row<ItemData>("unique", name, "isItem", category != null,
 				"displayName", name, "itemCategory", category ?? "", "canStack", stack, "stack", number, "zenny", zenny, "sort", sort, "icon", name.ToLower(),
 				"effectStatus", effect ?? new Ability(), "needStatus", need ?? new Ability(), "useMp", mp,
-				"members", members.Split(' ', StringSplitOptions.RemoveEmptyEntries)));
-			asset.name = name.ToLower();
-			return asset;
+				"members", members.Split(' ', StringSplitOptions.RemoveEmptyEntries));
 		}
 
 		public static Ability Stats(int power, int hp = 0) {
@@ -34,34 +31,19 @@ namespace Tests.Game {
 
 		public static void Start() {
 			TestSetup.Start();
-			MainResource.Tagged<ItemRef>("item", "items", new List<ItemAsset> {
+			MainResource.Items("item",
 				Item("Hp_simple_0", "Battle", true, 9, 50, 2),
 				Item("Bomb", "Battle", true, 9, 100, 1),
 				Item("Grenade", "Battle", false, 1, 80, 3),
 				Item("Katana", "Equip", false, 1, 300, 1, Stats(10, 20), "Goku Kuririn"),
-				Item("Dress1", "Equip", false, 1, 200, 2, Stats(5), "Kuririn"),
-			});
-			MainResource.Tagged<ItemRef>("skill", "items", new List<ItemAsset> {
+				Item("Dress1", "Equip", false, 1, 200, 2, Stats(5), "Kuririn"));
+			MainResource.Items("skill",
 				Item("Kuririn_kick", null, false, 1, 0, 2, members: "Kuririn", mp: 5),
 				Item("Kuririn_kamehameha", null, false, 1, 0, 1, members: "Kuririn", need: Stats(45), mp: 3),
-				Item("Kuririn_zanzouken", null, false, 1, 0, 1, members: "Kuririn", mp: 5),
-			});
-			MainResource.Tagged<DataRef>("data", "stages", MainResource.Asset<StageAsset>("data", new StageData[0]),
-				"achievements", MainResource.Asset<AchievementAsset>("data", new[] {
-					Achievement("1", "zenny", 1000, false, 10), Achievement("2", "bomb", 5, true, 20), Achievement("3", "invention", 1, false, 5) }));
+				Item("Kuririn_zanzouken", null, false, 1, 0, 1, members: "Kuririn", mp: 5));
+			MainResource.Data(Achievement("1", "zenny", 1000, false, 10), Achievement("2", "bomb", 5, true, 20), Achievement("3", "invention", 1, false, 5));
 			// An empty save: no money, points, members, items, inventions or expedition.
-			var ms = new MemoryStream();
-			var w = new BinaryWriter(ms);
-			w.Write(0); w.Write(0); w.Write(0); w.Write(0); w.Write(0);
-			w.Write(0);
-			w.Write(0); w.Write(0); w.Write(0);
-			w.Write(0); w.Write(""); w.Write(0L); w.Write(0); w.Write(0);
-			ms.Position = 0;
-			var r = new BinaryReader(ms);
-			Party.Read(r);
-			ItemBag.Read(r);
-			InventionBag.Read(r);
-			InventionStage.Read(r);
+			MainResource.EmptySaveSections();
 			Variables.Instance.global.tutorial4 = Variables.Instance.global.tutorial5 = true;
 			MainResource.Scene("menu_button", MainResource.Views("help menu record"));
 			Field = new GameObject("Field").AddComponent<UIScreen>();
@@ -80,14 +62,16 @@ namespace Tests.Game {
 		}
 
 		/// <summary>
-		/// Answers the next dialog (scene "dialog") with yes or no, once it has popped in.
+		/// Answers the next dialog (scene "dialog") with yes or no, once it has popped in; returns its question.
 		/// </summary>
-		public static void Answer(bool yes) {
+		public static string Answer(bool yes) {
 			UIView[] views = MainResource.Views("#label button_yes button_no bg");
 			MainResource.Scene("dialog", views);
 			TestSetup.Frames(30);
+			string question = ((UILabel)views[0]).Text;
 			MainResource.Click(views[yes ? 1 : 2]);
 			TestSetup.Frames(30);
+			return question;
 		}
 
 		public static void SaveAndRead() {

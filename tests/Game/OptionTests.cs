@@ -90,18 +90,11 @@ namespace Tests.Game {
 		[Fact]
 		public void TheTitleButtonAsksThenSavesAndGoesToTheTitle() {
 			// The save needs the main_resource scene's "data" object; empty masters do here.
-			MainResource.Tagged<DataRef>("data", "stages", MainResource.Asset<StageAsset>("data", new StageData[0]),
-				"achievements", MainResource.Asset<AchievementAsset>("data", new Achievement[0]));
-			SaveTests.EmptySections();
+			MainResource.Data();
+			MainResource.EmptySaveSections();
 			Open();
 			MainResource.Click(View("button_title"));
-			UIView[] dialog = MainResource.Views("#label button_yes button_no");
-			MainResource.Scene(UIPath.Scene.dialog, dialog);
-			TestSetup.Frames(5);
-			Assert.Equal("タイトルに戻りますか？", ((UILabel)dialog[0]).Text);
-
-			MainResource.Click(dialog[1]);
-			TestSetup.Frames(Fades);
+			Assert.Equal("タイトルに戻りますか？", Menu.Answer(true));
 			Assert.True(SaveData.Exists);
 			Assert.IsType<TitleScreen>(UIApplication.Get("TitleScreen"));
 			Assert.True(option == null && menu == null);

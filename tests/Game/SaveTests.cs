@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Cydetec;
 using UnityEngine;
 using Xunit;
@@ -9,28 +8,15 @@ using static Tests.Game.MainResource;
 
 namespace Tests.Game {
 	public class SaveTests {
-		/// <summary>
-		/// Empties the party, items and inventions that earlier tests left: each reads an empty section.
-		/// </summary>
-		internal static void EmptySections() {
-			foreach (Action<BinaryReader> read in new Action<BinaryReader>[] { Party.Read, ItemBag.Read, InventionBag.Read, InventionStage.Read }) {
-				read(new BinaryReader(new MemoryStream(new byte[32])));
-			}
-		}
-
 		public SaveTests() {
 			TestSetup.Start();
 			// The objects only the main_resource scene makes, with the rows these tests need: two stages and an
 			// achievement counting zenny (tag "data"), one piece of equipment (tag "item"), no skills (tag "skill").
-			typeof(StageData).GetField("stages", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			Tagged<DataRef>("data",
-				"stages", Asset<StageAsset>("data", new[] { Row<StageData>("chapter", 1, "index", "1", "isAppear", true), Row<StageData>("chapter", 1, "index", "2") }),
-				"achievements", Asset<AchievementAsset>("data", new[] { Row<Achievement>("index", "1", "tags", new[] { "zenny" }.ToList(), "require", 1000) }));
-			ItemAsset ring = Asset<ItemAsset>("data", Row<ItemData>("unique", "Sleepring", "isItem", true, "itemCategory", "Equip", "stack", 1));
-			ring.name = "sleepring";
-			Tagged<ItemRef>("item", "items", new[] { ring }.ToList());
-			Tagged<ItemRef>("skill");
-			EmptySections();
+			Data(Row<StageData>("chapter", 1, "index", "1", "isAppear", true), Row<StageData>("chapter", 1, "index", "2"),
+				Row<Achievement>("index", "1", "tags", new[] { "zenny" }.ToList(), "require", 1000));
+			Items("item", Row<ItemData>("unique", "Sleepring", "isItem", true, "itemCategory", "Equip", "stack", 1));
+			Items("skill");
+			EmptySaveSections();
 			SaveData.ClearFieldBuffer();
 		}
 
@@ -60,7 +46,7 @@ namespace Tests.Game {
 			typeof(SaveData).GetProperty("FieldBuffer").SetValue(null, field);
 			SaveData.Write(false);
 
-			EmptySections();
+			EmptySaveSections();
 			Achievement.LockAll();
 			StageData.Get(1).IsClear = StageData.Get(2).IsAppear = false;
 			Variables.Activate(1);

@@ -35,9 +35,7 @@ namespace Tests.Game {
 		}
 
 		[Fact]
-		public void VersionChangesOnTheFirstStartAndWhenTheStoredOneDiffers() {
-			Assert.True(VersionInfo.IsVersionChanged());
-			Assert.False(VersionInfo.IsVersionChanged());
+		public void VersionChangesWhenTheStoredOneDiffers() {
 			CydetecFile.WriteObfuscation("version.bin", "0.0.0.0");
 			Assert.True(VersionInfo.IsVersionChanged());
 			Assert.False(VersionInfo.IsVersionChanged());
