@@ -9,11 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
-		WindowsEditor = 7, IPhonePlayer = 8, PS3 = 9, XBOX360 = 10, Android = 11, NaCl = 12, LinuxPlayer = 13, FlashPlayer = 15
-	}
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public enum SystemLanguage
 	{
@@ -69,7 +65,6 @@ namespace UnityEngine
 		}
 
 		// No scene is built into the stand-in, so a level is never found, as one missing from the build settings.
-		public static void LoadLevel(string name) { NotInBuild(name); }
 		public static void LoadLevelAdditive(string name) { NotInBuild(name); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
 		{
@@ -113,15 +108,11 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		internal int m_FingerId, m_TapCount;
-		internal Vector2 m_Position, m_PositionDelta;
-		internal float m_TimeDelta;
+		internal int m_FingerId;
+		internal Vector2 m_Position;
 		internal TouchPhase m_Phase;
 		public int fingerId { get { return m_FingerId; } }
 		public Vector2 position { get { return m_Position; } }
-		public Vector2 deltaPosition { get { return m_PositionDelta; } }
-		public float deltaTime { get { return m_TimeDelta; } }
-		public int tapCount { get { return m_TapCount; } }
 		public TouchPhase phase { get { return m_Phase; } }
 	}
 
@@ -133,20 +124,17 @@ namespace UnityEngine
 		static readonly List<Touch> touchList = new List<Touch>();
 		static readonly Dictionary<int, Touch> down = new Dictionary<int, Touch>();
 		static readonly SortedDictionary<int, Queue<KeyValuePair<Vector2, bool>>> pending = new SortedDictionary<int, Queue<KeyValuePair<Vector2, bool>>>();
-		static readonly List<KeyCode> queuedKeys = new List<KeyCode>(), keysDown = new List<KeyCode>(), keysUp = new List<KeyCode>();
+		static readonly List<KeyCode> queuedKeys = new List<KeyCode>(), keysDown = new List<KeyCode>();
 		static Vector3 mouse;
 		static bool mouseHeld, mouseDown, mouseUp;
 
 		public static int touchCount { get { return touchList.Count; } }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
 		internal static void Queue(int fingerId, Vector2 position, bool isDown)
 		{
@@ -168,13 +156,8 @@ namespace UnityEngine
 				var next = pending.TryGetValue(id, out q) && q.Count > 0 ? q.Dequeue() : new KeyValuePair<Vector2, bool>(last.m_Position, true);
 				if (q != null && q.Count == 0) pending.Remove(id);
 				if (!was && !next.Value) continue;
-				var t = new Touch { m_FingerId = id, m_Position = next.Key, m_TapCount = 1, m_TimeDelta = Engine.Step };
-				if (!was) t.m_Phase = TouchPhase.Began;
-				else
-				{
-					t.m_PositionDelta = next.Key - last.m_Position;
-					t.m_Phase = !next.Value ? TouchPhase.Ended : t.m_PositionDelta == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
-				}
+				var t = new Touch { m_FingerId = id, m_Position = next.Key };
+				t.m_Phase = !was ? TouchPhase.Began : !next.Value ? TouchPhase.Ended : next.Key == last.m_Position ? TouchPhase.Stationary : TouchPhase.Moved;
 				if (next.Value) down[id] = t; else down.Remove(id);
 				touchList.Add(t);
 				if (id != 0) continue;
@@ -182,8 +165,6 @@ namespace UnityEngine
 				if (t.m_Phase == TouchPhase.Began) mouseHeld = mouseDown = true;
 				if (t.m_Phase == TouchPhase.Ended) { mouseHeld = false; mouseUp = true; }
 			}
-			keysUp.Clear();
-			keysUp.AddRange(keysDown);
 			keysDown.Clear();
 			keysDown.AddRange(queuedKeys);
 			queuedKeys.Clear();
@@ -196,7 +177,6 @@ namespace UnityEngine
 			pending.Clear();
 			queuedKeys.Clear();
 			keysDown.Clear();
-			keysUp.Clear();
 			mouse = Vector3.zero;
 			mouseHeld = mouseDown = mouseUp = false;
 		}

@@ -20,7 +20,6 @@ namespace UnityEngine
 		internal byte[] data = new byte[0];
 		public string text { get { return AssetLoader.Decode(data); } }
 		public byte[] bytes { get { return data; } }
-		public override string ToString() { return text; }
 	}
 
 	public sealed class Resources
@@ -45,7 +44,7 @@ namespace UnityEngine
 			switch (ext)
 			{
 				case ".mat": return typeof(Material);
-				case ".png": case ".jpg": case ".jpeg": return typeof(Texture2D);
+				case ".png": return typeof(Texture2D);
 				case ".wav": case ".mp3": case ".ogg": return typeof(AudioClip);
 				case ".asset": return typeof(ScriptableObject);
 			}
@@ -92,7 +91,7 @@ namespace UnityEngine
 			if (kind == typeof(TextAsset)) o = new TextAsset { data = read() };
 			else if (kind == typeof(Texture2D))
 			{
-				var t = new Texture2D(0, 0, TextureFormat.ARGB32, false, false);
+				var t = new Texture2D(0, 0, TextureFormat.RGBA32, false, false);
 				t.LoadImage(read());
 				o = t;
 			}
@@ -393,7 +392,7 @@ namespace UnityEngine
 	// The downloaded bundles of WWW.LoadFromCacheOrDownload, kept under DataFolder/bundles by url and version.
 	public sealed class Caching
 	{
-		public static bool enabled { get { return true; } set { } }
+		public static bool enabled { get { return true; } }
 		public static bool ready { get { return true; } }
 		public static bool IsVersionCached(string url, int version) { return File.Exists(FileOf(url, version)); }
 		public static bool CleanCache()

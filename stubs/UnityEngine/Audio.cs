@@ -1,6 +1,4 @@
 // Stands in for Unity 4's engine API: audio sources, clips and listener, and the legacy Animation component (state only, silent, nothing moves).
-using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -36,103 +34,36 @@ namespace UnityEngine
 		}
 		public void Play() { playing = true; playedAt = Engine.realtime; }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
 	}
 
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum PlayMode { }
+	public enum QueueMode { }
 
-	public sealed class AnimationClip : Object
-	{
-		public float length { get; set; }
-		public WrapMode wrapMode { get; set; }
-	}
+	public sealed class AnimationState { AnimationState() { } }
 
-	public sealed class AnimationState : TrackedReference
-	{
-		internal AnimationClip clip;
-		internal AnimationState() { }
-		public string name { get; internal set; }
-		public bool enabled { get; set; }
-		public float time { get; set; }
-		internal float speed = 1f;
-		internal int layer;
-		public WrapMode wrapMode { get; set; }
-		public float length { get { return clip.length; } }
-		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
-	}
-
-	// Keeps the states of its clips; a playing state's time advances each frame, and one that does not loop stops at its end.
+	// Resources loads no clips and none is added, so no animation is ever found: as in Unity, the state is null,
+	// Play returns false and each call warns.
 	public sealed class Animation : Behaviour
 	{
-		List<AnimationState> states = new List<AnimationState>();
-		List<AnimationState> queue = new List<AnimationState>();
+		public AnimationState this[string name] { get { return null; } }
+		public bool Play(string animation) { return Missing(animation); }
+		public bool Play(string animation, PlayMode mode) { return Missing(animation); }
+		public void CrossFade(string animation) { Missing(animation); }
+		public void CrossFade(string animation, float fadeLength) { Missing(animation); }
+		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Missing(animation); }
+		public AnimationState PlayQueued(string animation) { return Queued(animation); }
+		public AnimationState PlayQueued(string animation, QueueMode queue) { return Queued(animation); }
+		public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode) { return Queued(animation); }
+		public AnimationState CrossFadeQueued(string animation) { return Queued(animation); }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return Queued(animation); }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return Queued(animation); }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return Queued(animation); }
 
-		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
-		public void AddClip(AnimationClip clip, string newName)
+		static bool Missing(string animation)
 		{
-			states.RemoveAll(s => s.name == newName);
-			states.Add(new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode });
+			Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
+			return false;
 		}
-		public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
-
-		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-		public bool Play(string animation, PlayMode mode)
-		{
-			var s = Find(animation);
-			if (s == null) return false;
-			foreach (var o in states)
-				if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
-			queue.Clear();
-			s.enabled = true;
-			s.time = 0;
-			return true;
-		}
-		public void CrossFade(string animation) { CrossFade(animation, 0.3f, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength) { CrossFade(animation, fadeLength, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
-		public AnimationState PlayQueued(string animation, QueueMode queue) { return PlayQueued(animation, queue, PlayMode.StopSameLayer); }
-		public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode)
-		{
-			var s = Find(animation);
-			if (s == null) return null;
-			if (queue == QueueMode.PlayNow || !states.Any(x => x.enabled)) Play(animation, mode);
-			else this.queue.Add(s);
-			return s;
-		}
-		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return PlayQueued(animation, queue, mode); }
-
-		AnimationState Find(string animation)
-		{
-			var s = this[animation];
-			if (s == null) Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
-			return s;
-		}
-		void Update()
-		{
-			foreach (var s in states.Where(x => x.enabled).ToArray())
-			{
-				s.time += Time.deltaTime * s.speed;
-				if (s.time < s.length || s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong || s.wrapMode == WrapMode.ClampForever) continue;
-				s.enabled = false;
-				s.time = 0;
-				if (queue.Count > 0 && !states.Any(x => x.enabled))
-				{
-					queue[0].enabled = true;
-					queue[0].time = 0;
-					queue.RemoveAt(0);
-				}
-			}
-		}
-		internal override void AfterClone()
-		{
-			states = states.Select(s => s.Copy()).ToList();
-			queue = new List<AnimationState>();
-		}
+		static AnimationState Queued(string animation) { Missing(animation); return null; }
 	}
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return instanceId; }
 		public override bool Equals(object o) { return (o == null || o is Object) && this == (Object)o; }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// A copy of an asset (Material, Mesh, ...); its own collections are copied by AfterClone.
 		internal Object CloneAsset()
@@ -150,7 +149,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return (T[])GetComponentsInChildren(typeof(T), includeInactive); }
 		internal Component[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -192,7 +190,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
 	}
@@ -218,8 +215,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
 			var m = Engine.FindMessage(GetType(), methodName);
 			if (m == null)
@@ -227,7 +223,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			var routine = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
+			var routine = m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[1]) as IEnumerator;
 			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
@@ -244,8 +240,6 @@ namespace UnityEngine
 			return so;
 		}
 	}
-
-	public class TrackedReference { }
 
 	public class Transform : Component
 	{
@@ -272,7 +266,7 @@ namespace UnityEngine
 			get { return parentTr == null ? localRot : parentTr.rotation * localRot; }
 			set { localRot = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentTr == null ? localScl : Vector3.Scale(parentTr.lossyScale, localScl); } }
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -326,14 +320,7 @@ namespace UnityEngine
 			if (original == null) throw new ArgumentException("The thing you want to instantiate is null.");
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var src = original as GameObject ?? (original is Component ? ((Component)original).go : null);
-			if (src == null)
-			{
-				if (!(original is ScriptableObject)) return original.CloneAsset();
-				var so = (Object)Activator.CreateInstance(original.GetType(), true);
-				so.objectName = original.objectName + "(Clone)";
-				CopyFields(original, so, map, 0);
-				return so;
-			}
+			if (src == null) return original.CloneAsset();
 			var root = CopyTree(src.tr, null, map);
 			root.go.objectName += "(Clone)";
 			foreach (var pair in map.ToArray())

@@ -33,7 +33,6 @@ namespace UnityEngine
 	{
 		Material shared;
 		bool owned;
-		public bool enabled { get; set; } = true;
 		public bool castShadows { get; set; } = true;
 		public bool receiveShadows { get; set; } = true;
 		public Material sharedMaterial { get { return shared; } set { shared = value; owned = false; } }
@@ -107,7 +106,7 @@ namespace UnityEngine
 		public Texture mainTexture { get; set; }
 	}
 
-	public enum TextureFormat { ARGB32 = 5, RGBA32 = 4 }
+	public enum TextureFormat { RGBA32 = 4 }
 
 	public class Texture : Object
 	{
@@ -118,55 +117,27 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true, false) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear)
 		{
 			w = width;
 			h = height;
 		}
 
-		// Reads the size from the PNG or JPEG header; the pixels stay blank. Other data fails, as in Unity.
+		// Reads the size from the PNG header; the pixels stay blank. Other data fails, as in Unity.
 		public bool LoadImage(byte[] data)
 		{
-			int iw, ih;
-			if (!ImageSize(data, out iw, out ih))
+			if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G')
 			{
 				w = h = 8;
 				return false;
 			}
-			w = iw;
-			h = ih;
+			w = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+			h = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
 			return true;
-		}
-		static bool ImageSize(byte[] d, out int width, out int height)
-		{
-			width = height = 0;
-			if (d == null) return false;
-			if (d.Length >= 24 && d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G')
-			{
-				width = d[16] << 24 | d[17] << 16 | d[18] << 8 | d[19];
-				height = d[20] << 24 | d[21] << 16 | d[22] << 8 | d[23];
-				return true;
-			}
-			if (d.Length < 4 || d[0] != 0xFF || d[1] != 0xD8) return false;
-			for (int i = 2; i + 8 < d.Length;)
-			{
-				if (d[i] != 0xFF) { i++; continue; }
-				int marker = d[i + 1];
-				if (marker == 0xFF) { i++; continue; }
-				if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-				{
-					height = d[i + 5] << 8 | d[i + 6];
-					width = d[i + 7] << 8 | d[i + 8];
-					return true;
-				}
-				i += 2 + (d[i + 2] << 8 | d[i + 3]);
-			}
-			return false;
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3, Nothing = 4 }
 
 	public sealed class Camera : Behaviour
 	{

@@ -57,8 +57,9 @@ static class Program
 	// Runs one frame, prints what changed and lets its step of real time pass; returns the step
 	static float Frame()
 	{
-		float step = Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 60;
+		float start = Time.realtimeSinceStartup;
 		StandIn.Frame();
+		float step = Time.realtimeSinceStartup - start;
 		Changes(ref seen, Objects(), o => "object " + o.name);
 		Changes(ref files, Files(), f => "file " + f);
 		var now = string.Format(CultureInfo.InvariantCulture, "debug {0}; volume bgm {1} se {2}; notifications scheduled {3} cleared {4}",

@@ -23,13 +23,13 @@ namespace Tests.Framework {
 			label.SetLineSpacing(1.5f);
 			Assert.Equal(40, label.GetWidth());
 			// Two lines of 20 at a spacing of 1.5, centred.
-			Assert.Equal(new Vector3(-20, -30, 0), Vertices(label.GetComponentInChildren<FontText>())[0]);
+			Assert.Equal(new Vector3(-20, -30, 0), Vertices(label.GetComponentsInChildren<FontText>()[0])[0]);
 		}
 
 		[Fact]
 		public void ImageTakesItsAtlasCellAndAnchor() {
 			Material material = ImageResources.MaterialWithColor;
-			material.mainTexture = new Texture2D(256, 128);
+			material.mainTexture = new Texture2D(256, 128, TextureFormat.RGBA32, false, false);
 			Image image = Image.CreateImage(material, 0, 0, 0, new Rect(64, 32, 64, 32));
 			Assert.Equal(new Vector2(64, 32), image.Size);
 			Assert.Equal(new Vector3(-32, -16, 0), Vertices(image)[0]);
@@ -43,7 +43,7 @@ namespace Tests.Framework {
 		[Fact]
 		public void NineSliceBuildsNineCells() {
 			Material material = ImageResources.MaterialWithColor;
-			material.mainTexture = new Texture2D(64, 64);
+			material.mainTexture = new Texture2D(64, 64, TextureFormat.RGBA32, false, false);
 			NineSliceImage image = NineSliceImage.CreateNineSliceImage(material, 0, 0, 0, 200, 100, 0, 0, 64, 64, 16, 48, 16, 48);
 			Mesh mesh = image.GetComponent<MeshFilter>().sharedMesh;
 			Assert.Equal(36, mesh.vertices.Length);
@@ -55,10 +55,10 @@ namespace Tests.Framework {
 
 		[Fact]
 		public void RectViewTakesItsSizeAndColour() {
-			UIRect rect = UIRect.CreateRectView(100, 200, 0, 50, 30, Color.red);
+			UIRect rect = UIRect.CreateRectView(100, 200, 0, 50, 30, new Color(1, 0, 0, 1));
 			TestSetup.Frames(1);
 			Assert.Equal(new Rect(75, 185, 50, 30), rect.ViewRect);
-			Assert.Equal(Color.red, rect.DrawRect.color);
+			Assert.Equal(new Color(1, 0, 0, 1), rect.DrawRect.color);
 		}
 
 		[Fact]
@@ -79,10 +79,10 @@ namespace Tests.Framework {
 
 		[Fact]
 		public void LinesSpanTheirEnds() {
-			Line line = Line.CreateLine(0, 0, 100, 0, 5, 4, Color.red);
+			Line line = Line.CreateLine(0, 0, 100, 0, 5, 4, new Color(1, 0, 0, 1));
 			Assert.Equal(new Vector3(50, 0, 5), line.Position);
 			Assert.Equal(new Vector3(-50, -2, 0), Vertices(line)[0]);
-			Assert.Equal(Color.red, line.color);
+			Assert.Equal(new Color(1, 0, 0, 1), line.color);
 
 			// Top, bottom, left and right; the top one reaches one unit further left.
 			Line[] lines = LineRect.CreateLineRect(100, 100, 0, 80, 40, 2).GetComponentsInChildren<Line>();

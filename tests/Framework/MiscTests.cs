@@ -66,7 +66,7 @@ namespace Tests.Framework {
 		public void HudShowsTheFrameRate() {
 			HUDFPS hud = HUDFPS.CreateInstance();
 			TestSetup.Frames(32);
-			Assert.Equal("fps 60.00", hud.GetComponentInChildren<FontText>().Text);
+			Assert.Equal("fps 60.00", hud.GetComponentsInChildren<FontText>()[0].Text);
 		}
 	}
 }

@@ -66,7 +66,6 @@ namespace Tests.Game {
 
 			ScheduleNotification.CancelNotification("sleep");
 			Assert.False(AndroidNotification.Scheduled.ContainsKey("sleep"));
-			Assert.Equal("sleep", AndroidNotification.Cancelled.Last());
 		}
 
 		[Fact]

@@ -1,16 +1,13 @@
-// Stands in for the Android local-notification device plug-in: records what is scheduled, cancelled and cleared.
+// Stands in for the Android local-notification device plug-in: records what is scheduled and how often shown ones were cleared.
 using System;
 using System.Collections.Generic;
 
 public static class AndroidNotification
 {
 	static readonly Dictionary<string, KeyValuePair<DateTime, string>> scheduled = new Dictionary<string, KeyValuePair<DateTime, string>>();
-	static readonly List<string> cancelled = new List<string>();
 
 	/// <summary>Pending notifications: unique key -> (fire time, message).</summary>
 	public static IReadOnlyDictionary<string, KeyValuePair<DateTime, string>> Scheduled { get { return scheduled; } }
-	/// <summary>Unique keys cancelled so far, in order.</summary>
-	public static IReadOnlyList<string> Cancelled { get { return cancelled; } }
 	/// <summary>How often the shown notifications were cleared.</summary>
 	public static int ClearCount { get; private set; }
 
@@ -23,12 +20,10 @@ public static class AndroidNotification
 	public static void Cancel(string unique)
 	{
 		scheduled.Remove(unique ?? string.Empty);
-		cancelled.Add(unique);
 	}
 
 	public static void CancelAll()
 	{
-		cancelled.AddRange(scheduled.Keys);
 		scheduled.Clear();
 	}
 
