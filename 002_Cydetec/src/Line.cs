@@ -69,9 +69,9 @@ namespace Cydetec
             Distance = Vector2.Distance (v1, v2);
             GetComponent<MeshFilter> ().sharedMesh = ColorRect.CreatePlaneMesh (Distance, LineSize);
             var vec = v2 - v1;
-            // Vector2.Angle returns 0 to 180 with no sign, so segments mirrored about the x axis
-            // get the same rotation.
-            float angle = Vector2.Angle (new Vector2 (-vec.x, 0), vec);
+            // Vector2.Angle returns 0 to 180 with no sign, so it is negated when x and y share a
+            // sign; otherwise segments mirrored about the x axis would get the same rotation.
+            float angle = Vector2.Angle (new Vector2 (-vec.x, 0), vec) * (vec.x * vec.y > 0 ? -1 : 1);
             Rotate = new Vector3 (0, 0, angle);
         }
 

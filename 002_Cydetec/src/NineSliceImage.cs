@@ -68,8 +68,7 @@ namespace Cydetec
         protected override void RecalculateVertices()
         {
             var mesh = gameObject.GetComponent<MeshFilter>().sharedMesh;
-            // Vertices come out in the range -0.5 to 0.5, so the final size has to come from the
-            // object's scale, not from the mesh.
+            // Vertices are in pixels around the centre, so the mesh takes the new size.
             mesh.vertices = Param.GetVertices(Width, Height);
             mesh.RecalculateBounds();
         }
@@ -140,17 +139,17 @@ namespace Cydetec
 
         public Vector3[] GetVertices(float width, float height)
         {
-            var left = (0 - width / 2.0f) / width;
-            var insLeft = (-width / 2.0f + sliceX1) / width;
-            // The right border keeps its pixel width (clip width minus sliceX2) and is divided by
-            // width to become a fraction. Example: width 100, clip 30, sliceX2 20 gives 0.4.
-            var insRight = (width / 2.0f - (clipArea.width - sliceX2)) / width;
-            var right = (width / 2.0f) / width;
+            var left = 0 - width / 2.0f;
+            var insLeft = -width / 2.0f + sliceX1;
+            // The right border keeps its pixel width (clip width minus sliceX2). Example: width
+            // 100, clip 30, sliceX2 20 gives 40.
+            var insRight = width / 2.0f - (clipArea.width - sliceX2);
+            var right = width / 2.0f;
 
-            var top = (0 - height / 2.0f) / height;
-            var insTop = (-height / 2.0f + sliceY1) / height;
-            var insBottom = (height / 2.0f - (clipArea.height - sliceY2)) / height;
-            var bottom = (height / 2.0f) / height;
+            var top = 0 - height / 2.0f;
+            var insTop = -height / 2.0f + sliceY1;
+            var insBottom = height / 2.0f - (clipArea.height - sliceY2);
+            var bottom = height / 2.0f;
 
             var verts = new List<Vector3>();
             verts.AddRange(CalcVertex(new Rect(left, top, insLeft - left, insTop - top)));

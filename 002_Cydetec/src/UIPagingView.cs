@@ -290,7 +290,7 @@ namespace Cydetec
             // tween.
             if (!Bounce)
             {
-                viewers.X -= distance.x;
+                viewers.X += distance.x;
             }
             return true;
         }

@@ -227,11 +227,11 @@ namespace Cydetec {
 				if (v1.y > v2.y) {
 					// The flick distance is a fifth of the velocity, clamped to the scroll limit
 					// in the direction of the flick.
-					this.itemView.To(null, null, this.SetScrollBarPosition, this.Ease, "y", Mathf.Max(this.itemView.Y + velocityY/5.0f, -this.MoveMax), "time", this.ScrollTime);
+					this.itemView.To(null, null, this.SetScrollBarPosition, this.Ease, "y", Mathf.Max(this.itemView.Y - velocityY/5.0f, -this.MoveMax), "time", this.ScrollTime);
 					this.CancelEvent();
 				}
 				else if (v1.y < v2.y) {
-					this.itemView.To(null, null, this.SetScrollBarPosition, this.Ease, "y", Mathf.Min(this.itemView.Y + velocityY/5.0f, this.MoveMin), "time", this.ScrollTime);
+					this.itemView.To(null, null, this.SetScrollBarPosition, this.Ease, "y", Mathf.Min(this.itemView.Y - velocityY/5.0f, this.MoveMin), "time", this.ScrollTime);
 					this.CancelEvent();
 				}
 			}
@@ -239,7 +239,7 @@ namespace Cydetec {
 		}
 
 		protected internal override bool OnDragged (Vector2 v1, Vector2 v2, Vector2 distance, bool hit) {
-			this.SetScrollY (this.itemView.Y - distance.y);
+			this.SetScrollY (this.itemView.Y + distance.y);
 			// Returning false here and in OnPressed lets the event pass on.
 			return false;
 		}

@@ -17,9 +17,8 @@ namespace Cydetec
             set
             {
                 time = value;
-                // 360059 seconds is 100 hours minus 1 hour plus 59 seconds, which displays as
-                // 99:60:59.
-                time = Math.Min(360059, time);
+                // 359999 seconds is 99:59:59, the most the three fields can show.
+                time = Math.Min(359999, time);
                 float rest = time;
                 items[2].Number = (int)(rest % 60);
                 rest = rest / 60;
@@ -54,7 +53,7 @@ namespace Cydetec
             {
                 // ディジットを作る
                 var d = Digit.Create(material, x, y, 0, nw, image.Atlas.height, image.Atlas.x, image.Atlas.y, image.Atlas.width / 10, image.Atlas.height, 2);
-                d.SetParent(go.transform);
+                d.SetParent(go.transform, false);
                 timer.items.Add(d);
                 x += uw;
             }
@@ -66,7 +65,7 @@ namespace Cydetec
 
         private void SetTime(int time)
         {
-            time = Math.Min(360059, time);
+            time = Math.Min(359999, time);
             items[2].Number = time % 60;
             time = time / 60;
             items[1].Number = time % 60;

@@ -51,6 +51,12 @@ namespace Tests.Framework {
 			Assert.Equal(54, mesh.triangles.Length);
 			Assert.Equal(200, image.Width);
 			Assert.Equal(100, image.Height);
+			// The cells span Size and the 16-pixel corners keep their size, also after a resize.
+			Assert.Equal(new Vector3(-100, -50, 0), mesh.vertices[0]);
+			image.Size = new Vector2(300, 120);
+			Assert.Equal(new Vector3(-150, -60, 0), mesh.vertices[0]);
+			Assert.Equal(new Vector3(150, 60, 0), mesh.vertices[35]);
+			Assert.Equal(new[] { -134f, 134f }, new[] { mesh.vertices[1].x, mesh.vertices[8].x });
 		}
 
 		[Fact]
@@ -77,6 +83,11 @@ namespace Tests.Framework {
 			Assert.Equal(new[] { 0f, 70f }, digit.GetComponentsInChildren<Image>().Select(d => d.Atlas.x));
 		}
 
+		static string Ends(Line line) {
+			return string.Join(" ", Vertices(line).Take(2).Select(v => line.transform.TransformPoint(v))
+				.Select(p => Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y)).OrderBy(s => s, System.StringComparer.Ordinal));
+		}
+
 		[Fact]
 		public void LinesSpanTheirEnds() {
 			Line line = Line.CreateLine(0, 0, 100, 0, 5, 4, new Color(1, 0, 0, 1));
@@ -88,6 +99,10 @@ namespace Tests.Framework {
 			Line[] lines = LineRect.CreateLineRect(100, 100, 0, 80, 40, 2).GetComponentsInChildren<Line>();
 			Assert.Equal(new[] { 81f, 80f, 40f, 40f }, lines.Select(l => Vertices(l)[1].x - Vertices(l)[0].x));
 			Assert.Equal(90, lines[2].RotateZ, 3);
+
+			// Down-right and up-right lines run between their ends (size 0: the quad is the segment).
+			Assert.Equal("130,140 30,40", Ends(Line.CreateLine(30, 40, 130, 140, 0, 0)));
+			Assert.Equal("130,40 30,140", Ends(Line.CreateLine(30, 140, 130, 40, 0, 0)));
 		}
 	}
 }

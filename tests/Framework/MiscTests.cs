@@ -31,7 +31,10 @@ namespace Tests.Framework {
 
 		[Fact]
 		public void TimerCountsHoursMinutesAndSeconds() {
-			UITimer timer = UITimer.Create(Ui.Image(100, 20), 0, 0, 0, 12, 30);
+			UITimer timer = UITimer.Create(Ui.Image(100, 20), 50, 60, 0, 12, 30);
+			// The digits sit at their offsets from the timer.
+			Assert.Equal(new[] { 50f, 80f, 110f }, timer.GetComponentsInChildren<Digit>().Select(d => d.WorldX));
+			Assert.Equal(60, timer.GetComponentsInChildren<Digit>()[0].WorldY);
 			timer.Number = 3725;
 			Assert.Equal("010205", Shown(timer));
 			UIApplication.Add(timer);
@@ -40,6 +43,9 @@ namespace Tests.Framework {
 			timer.Pause = true;
 			TestSetup.Frames(120);
 			Assert.Equal("010206", Shown(timer));
+			// Past 99:59:59 the timer stays there.
+			timer.Number = 400000;
+			Assert.Equal("995959", Shown(timer));
 		}
 
 		[Fact]

@@ -23,7 +23,7 @@ namespace Tests.Framework {
 		}
 
 		[Fact]
-		public void ScrollViewDragsItsItemsWithinTheContentAndClipsThem() {
+		public void ScrollViewDragsAndFlicksItsItemsWithinTheContentAndClipsThem() {
 			UIView[] items;
 			UIScrollView view = ScrollView(out items);
 			// The first item starts at the view's top edge.
@@ -34,12 +34,16 @@ namespace Tests.Framework {
 			Assert.All(items, i => Assert.Equal(layer, i.Layer));
 			Assert.NotEqual(layer, Camera2D.GetEmptyLayer());
 
-			// The items move against the finger; resting before the release keeps a flick out.
-			Ui.Stroke(0, new Vector2(320, 400), new Vector2(320, 450), new Vector2(320, 500), new Vector2(320, 500));
+			// The items follow the finger; resting before the release keeps a flick out.
+			Ui.Stroke(0, new Vector2(320, 500), new Vector2(320, 450), new Vector2(320, 400), new Vector2(320, 400));
 			Assert.Equal(330, items[0].WorldY, 3);
 			// They stop where the last item's bottom meets the view's.
-			Ui.Stroke(0, new Vector2(320, 350), new Vector2(320, 450), new Vector2(320, 550), new Vector2(320, 600), new Vector2(320, 600));
+			Ui.Stroke(0, new Vector2(320, 600), new Vector2(320, 500), new Vector2(320, 400), new Vector2(320, 350), new Vector2(320, 350));
 			Assert.Equal(530, items[2].WorldY, 3);
+			// A flick down glides them back no further than the start.
+			Ui.Stroke(0, new Vector2(320, 400), new Vector2(320, 450), new Vector2(320, 500));
+			TestSetup.Frames(40);
+			Assert.Equal(430, items[0].WorldY, 3);
 		}
 
 		[Fact]
@@ -68,6 +72,12 @@ namespace Tests.Framework {
 			Assert.Equal(1, pager.NowPage);
 			Assert.Equal(new[] { 1 }, pages);
 			Assert.Equal(320, views[1].WorldX, 3);
+			// A drag moves the pages with the finger.
+			foreach (float x in new[] { 300f, 330f, 360f }) {
+				StandIn.Touch(0, Ui.ToScreen(x, 480), true);
+				TestSetup.Frames(1);
+			}
+			Assert.Equal(380, views[1].WorldX, 3);
 		}
 	}
 }
