@@ -135,7 +135,7 @@ public class AchievementNotification : MonoBehaviour
 	{
 		// Shows one popup at a time: IsAnimation stays true from panel creation until the fade-out
 		// ends, which is 0.5 s in, 3.5 s held, then 1 s out.
-		while (Achievements.Count > 0) {
+		while (Achievements.Count > 0 || IsAnimation) {
 			if (!IsAnimation) {
 				IsAnimation = true;
 				UIPanel.CreatePanelFromScene("achievement_unlock", (UIPanel p) => {

@@ -257,9 +257,9 @@ public static class BattleCalc
             // 割合ダメージの場合
             damage = targetChara.Hp;
             damage = damage * attackData.Damage / 100;
-            // This is capped by the attacker's HP minus 1, not the target's. No level or defence
-            // factor applies here.
-            damage = Math.Min(damage, attackChara.Hp - 1);
+            // Capped at the target's HP minus 1, so it never kills. No level or defence factor
+            // applies here.
+            damage = Math.Min(damage, targetChara.Hp - 1);
         }
         else if (attackData.DamageType == DamageType.PowerPercent)
         {

@@ -246,6 +246,7 @@ public class InventionDetailScreen : UIScreen {
 										};
 								};
 						} else {
+								SetDetailPanel();
 								UserInteraction = true;
 						}
 				}

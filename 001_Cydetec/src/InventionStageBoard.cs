@@ -66,6 +66,7 @@ public class InventionStageBoard : AbstractPageBoard
             return;
         }
 
+        panel.Active = true;
         panel.ForEach(v => { v.Active = false; });
         // Only the child named after the stage id is shown, plus the on marker when it is the
         // current quest stage, off otherwise.

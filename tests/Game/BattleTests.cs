@@ -63,6 +63,7 @@ namespace Tests.Game {
 					Row<EnemyGroupData>("id", "one", "battle_character_id", "mohikan", "active", true, "continuous_id", 1),
 					Row<EnemyGroupData>("id", "boss", "battle_character_id", "taopaipai", "active", true)),
 				"battlePositionData", Table<SerializeBattlePositionData>(Row<BattlePositionData>("id", "Player", "count", 1, "_x", 400),
+					Row<BattlePositionData>("id", "Player", "count", 2, "_x", 400), Row<BattlePositionData>("id", "Player", "count", 2, "_x", 500),
 					Row<BattlePositionData>("id", "one", "count", 1, "_x", 120)),
 				"encountConditionData", Table<SerializeEncountConditionData>(Row<EncountConditionData>("id", "none", "condition_id", "none", "target", "player"),
 					Row<EncountConditionData>("id", "start", "displayName", "start", "condition_id", "power_up", "target", "player", "rate", 1, "turn", 3)),
@@ -70,7 +71,7 @@ namespace Tests.Game {
 					Row<BattleConditionData>("id", "zanzouken", "damage_type", "normal", "recovery_condition", "none", "action_type", "wait", "avoid_rate", 100)),
 				"battleActionData", Table<SerializeBattleActionData>(Action("common", "wait", "None", 0), Action("common", "attack", "Attack"),
 					Action("common", "damage", "Damage"), Action("common", "dead", "Dead"), Action("common", "avoid", "Avoid"),
-					Action("common", "counter", "Counter"), Action("common", "skill", "Skill"), Action("common", "kamehameha", "Skill"), Action("goku", "wait", "None", 0),
+					Action("common", "counter", "Counter"), Action("common", "skill", "Skill"), Action("common", "kamehameha", "Skill"), Action("goku", "wait", "None", 0), Action("kuririn", "wait", "None", 0),
 					Action("mohikan", "dead", "EnemyDead"), Action("taopaipai", "dead", "EnemyDead")),
 				"battleActionPatternData", Table<SerializeBattleActionPatternData>(
 					Row<BattleActionPatternData>("id", "taopaipai", "actionId", "0", "pattern", "fixed", "battle_action_type", "skill", "skill_id", "kamehameha"),
@@ -119,7 +120,7 @@ namespace Tests.Game {
 			field.ConnectLevel(battle);
 			MainResource.Scene("battle_tab",
 				Panel("select", Box("button_01"), Box("button_03"), Box("button_04", 100, 850), Box("button_05")), Panel("no_select"),
-				Panel("status", Panel("0", Panel("chara", Box("face"), Box("name"))), Panel("1"), Panel("2")),
+				Panel("status", Panel("0", Panel("chara", Box("face"), Box("name"))), Panel("1", Panel("chara", Box("face"), Box("name"))), Panel("2")),
 				Box("auto"), Box("black"), Panel("win_1", Label("label")));
 			return battle;
 		}
@@ -232,14 +233,18 @@ namespace Tests.Game {
 	/// </summary>
 	public class BattleTurnTests : IDisposable {
 		readonly BattleScreen battle;
-		readonly BattleCharacter goku, enemy;
+		readonly BattleCharacter goku, kuririn, enemy;
 
 		public BattleTurnTests() {
 			BattleWorld.Start();
 			BattleScreenData.AutoBattled = false;
+			// A party of Goku and Kuririn, each fighting from his own status data.
+			Party.Add(StatusName.Kuririn);
+			Party.AddActive(StatusName.Kuririn);
 			battle = BattleWorld.Open("lose", out _);
 			TestSetup.Until(() => battle.Data.Turn == 1 && battle.Script.NowChara != null, 3000);
 			goku = battle.Script.PlayerCharaList[0];
+			kuririn = battle.Script.PlayerCharaList[1];
 			enemy = battle.Script.EnemyCharaList[0];
 		}
 
@@ -250,11 +255,13 @@ namespace Tests.Game {
 		[Fact]
 		public void TargetsAreTheOtherSide() {
 			Assert.Equal(new[] { enemy }, BattleTarget.GetTargetList(battle, goku, null));
-			Assert.Equal(new[] { goku }, BattleTarget.GetTargetList(battle, enemy, null));
+			Assert.Equal(new[] { enemy }, BattleTarget.GetTargetList(battle, kuririn, null));
+			Assert.Equal(new[] { goku, kuririn }, BattleTarget.GetTargetList(battle, enemy, null));
 			ItemData skill = ItemData.Get(SkillName.Kamehameha), potion = ItemData.Get(ItemName.Hp_simple_0);
 			Assert.Equal(new[] { enemy }, BattleTarget.GetTargetList(battle, goku, skill));
-			Assert.Equal(new[] { goku }, BattleTarget.GetTargetList(battle, enemy, skill));
-			Assert.Equal(new[] { goku }, BattleTarget.GetTargetList(battle, goku, potion));
+			Assert.Equal(new[] { goku, kuririn }, BattleTarget.GetTargetList(battle, enemy, skill));
+			Assert.Equal(new[] { goku, kuririn }, BattleTarget.GetTargetList(battle, goku, potion));
+			Assert.Equal(new[] { "Goku", "Kuririn" }, new[] { goku.DisplayName, kuririn.DisplayName });
 		}
 
 		[Fact]
@@ -349,6 +356,11 @@ namespace Tests.Game {
 			// ((30 + 40) x 1.0 - (10 + 30 / 4) x 100% energy defence) x 0.8 to 1.2
 			float spread = Draw(4, 0.4f) + 0.8f;
 			Assert.Equal((int)(53f * spread), BattleCalc.CalcDamage(goku, mohikan, skill, false));
+			// A percent skill takes its share of the target's HP, never all of it, whatever HP its user has.
+			BattleCharacter boss = BattleWorld.Fighter(StatusName.Taopaipai, BattleCharacterKind.Enemy);
+			Func<float, ItemData> percent = p => MainResource.Row<ItemData>("attackData", MainResource.Row<AttackData>("damageType", "Percent", "damage", p));
+			mohikan.StatusData.Hp = 30;
+			Assert.Equal(new[] { 150, 299 }, new[] { BattleCalc.CalcDamage(mohikan, boss, percent(50), false), BattleCalc.CalcDamage(mohikan, boss, percent(100), false) });
 		}
 
 		[Fact]

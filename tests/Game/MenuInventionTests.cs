@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Cydetec;
 using UnityEngine;
 using Xunit;
@@ -41,6 +43,8 @@ namespace Tests.Game {
 				StandIn.Touch(0, new Vector2(320, 480), false);
 				TestSetup.Frames(2);
 				Menu.Answer(true);
+				// A make below the norma redraws the counts the bag now holds (2 and 1 needed).
+				if (i == 0) Assert.Equal(new[] { "02/02", "01/01" }, new[] { "0_num", "1_num" }.Select(n => ((UILabel)views[1][n]).Text));
 			}
 			Assert.True(radar.Completed);
 			Assert.Equal(5, Party.Get(StatusName.Goku).Point);
@@ -59,13 +63,20 @@ namespace Tests.Game {
 			InventionStageScreen screen = OpenStages();
 			UIPanel page = (UIPanel)screen["invention_quest"]["panelpage"];
 			// Stages 0 to 8 are open, four a page: the first board comes back for the third page.
-			for (int i = 0; i < 2; i++) {
-				MainResource.Click(page["button_next"]);
-				TestSetup.Frames(30);
-			}
+			System.Action<string> turn = button => {
+				for (int i = 0; i < 2; i++) {
+					MainResource.Click(page[button]);
+					TestSetup.Frames(30);
+				}
+			};
+			turn("button_next");
 			UIPanel board = ((UIPanel)screen["PageView"]).OfType<InventionStageBoard>().Single(b => b.Active);
 			Assert.True(board["0"]["8"].Active);
 			Assert.False(board["1"].Active);
+			// Back on the first page, that board shows a stage in every slot again.
+			turn("button_back");
+			Assert.True(board.Active);
+			Assert.Equal(new[] { true, true, true, true }, Enumerable.Range(0, 4).Select(i => board[i + ""].Active && board[i + ""][i + ""].Active));
 		}
 
 		[Fact]
@@ -100,6 +111,20 @@ namespace Tests.Game {
 			Menu.Start();
 		}
 
+		// Names of the test's achievements (their rows and texts come with the main_resource scene), as
+		// a loaded table; TextResources.Delete drops it.
+		static void Names(params string[] keys) {
+			var files = (Dictionary<string, Dictionary<string, string>>)typeof(TextResources).GetField("files", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			files["achievements"] = keys.ToDictionary(k => k);
+		}
+
+		// The achievement_unlock scene; its name label once loaded.
+		static UIPanel Popup() {
+			UIView[] views = MainResource.Views("achievement{#label_bg #label_name #label_get}");
+			MainResource.Scene("achievement_unlock", views);
+			return (UIPanel)views[0];
+		}
+
 		[Fact]
 		public void ReachingAnAchievementOnceAddsItsPointsOnce() {
 			Party.Add(StatusName.Goku);
@@ -110,11 +135,19 @@ namespace Tests.Game {
 			Assert.Equal(new[] { 300, 3 }, all.Select(a => a.Number));
 			Assert.Equal(0, Party.GrowPoint);
 
+			Names("name1", "name2");
 			Party.Zenny = 1500;
+			UIPanel first = Popup();
+			TestSetup.Frames(2);
 			Party.Zenny = 2000;
 			ItemBag.Add(ItemName.Bomb, 4);
 			Assert.Equal(new[] { 1000, 5 }, all.Select(a => a.Number));
 			Assert.Equal(30, Party.Get(StatusName.Goku).Point);
+			// One reached while another's popup shows pops up after it.
+			UIPanel second = Popup();
+			Assert.Equal("name1", ((UILabel)first["label_name"]).Text);
+			TestSetup.Until(() => (second["label_name"] as UILabel)?.Text == "name2", 400);
+			TextResources.Delete("achievements");
 
 			SaveData.Write(false);
 			Achievement.LockAll();
