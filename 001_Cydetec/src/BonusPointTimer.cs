@@ -56,6 +56,7 @@ public class BonusPointTimer : MonoBehaviour
                     TextResources.GetString("notification", "sleep_point")
                 );
                 WriteTime();
+                SaveData.Write(copy: false);
                 if (PointUpdated != null)
                 {
                     PointUpdated();

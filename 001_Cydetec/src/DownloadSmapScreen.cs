@@ -117,6 +117,7 @@ public class DownloadSmapScreen : AbstractDownloadScreen
             SetRetryWindow(delegate()
             {
                 // A retry after a failed bundle restarts the whole list from index 0.
+                CydetecResources.UnloadAssetsBundle();
                 SetDownloadIndex(0);
                 StartCoroutine(DownloadResourceUrl());
             });

@@ -142,7 +142,7 @@ public class FieldCharacter : UIView
 		// Priority or special depth that was saved.
 		result.Z = z;
 		result.Dir = br.ReadString ().ToEnum<Direction> ();
-		result.SetSpecialAnimation (br.ReadString ());
+		result.SetSpecialAnimation (br.ReadString (), br.ReadInt32 ());
 		result.EnableCollider = br.ReadBoolean ();
 		result.Shadow = br.ReadBoolean ();
 		return result;
@@ -362,8 +362,10 @@ public class FieldCharacter : UIView
 		bw.Write (Z);
 		bw.Write (EventIndex);
 		bw.Write (Dir.ToString ());
-		// A null SpecialAnim is stored as empty, which CreateCharacter skips when restoring.
+		// A null SpecialAnim is stored as empty, which CreateCharacter skips when restoring; its
+		// play count follows.
 		bw.Write (SpecialAnim == null ? string.Empty : SpecialAnim);
+		bw.Write (CharaSprite.Player.Sprite.PlayCount);
 		bw.Write (EnableCollider);
 		bw.Write (Shadow);
 	}

@@ -463,9 +463,9 @@ public class FieldScreen : UIScreen, IAstarCollider {
 				if (ss != null && ss.Length > 0) {
 					FieldScreen s = ss[0];
 					bw.Write(s.MapName);
-					// LastBGM is set only on suspend, so a field never suspended falls back to the
-					// current BGM.
-					bw.Write((s.LastBGM == null) ? SoundPlayer.LastBGM : s.LastBGM);
+					// LastBGM is the field's BGM only while suspended (inactive); otherwise the
+					// current BGM is the field's.
+					bw.Write(s.Active ? SoundPlayer.LastBGM : s.LastBGM);
 					bw.Write(s.LayerPanel.CharacterCount);
 					foreach (FieldCharacter character in s.LayerPanel.Characters) {
 						character.Write(bw);

@@ -176,7 +176,7 @@ public abstract class FieldScript : AbstractScript {
 	/// フェードインまで待つ
 	/// </summary>
 	protected IEnumerator WaitScreenFade() {
-		while (this.Field.Status != ScreenStatus.Opening) {
+		while (this.Field.Status != ScreenStatus.Update) {
 			yield return 0;
 		}
 	}

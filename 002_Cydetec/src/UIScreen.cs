@@ -10,9 +10,7 @@ namespace Cydetec {
 			FadeIn,
 			FadeOut,
 			// From the start of ConnectLevel until PrevLevel returns to this screen.
-			Closed,
-			// The fade-in.
-			Opening = FadeIn
+			Closed
 		};
 
 		public static readonly Color DefaultFadeColor = Color.black;

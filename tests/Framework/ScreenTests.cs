@@ -46,7 +46,7 @@ namespace Tests.Framework {
 			log.Clear();
 			b.PrevLevel();
 			TestSetup.Frames(15);
-			Assert.Equal(UIScreen.ScreenStatus.Opening, a.Status);
+			Assert.Equal(UIScreen.ScreenStatus.FadeIn, a.Status);
 			Assert.True(a.Active);
 			TestSetup.Frames(Fades);
 			Assert.Equal(new[] { "B exit", "A resume", "A restart" }, log);

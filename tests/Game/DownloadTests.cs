@@ -114,6 +114,18 @@ namespace Tests.Game {
 		}
 
 		[Fact]
+		public void DownloadSmapScreenRetriesTheListAfterABundleFails() {
+			// The second bundle's URL is cut at '#', so its GET answers 404 until that file exists.
+			File.Copy(Path.Combine(folder, "download/base/text.1.unity3d"), Path.Combine(folder, "download/base/z#.2.unity3d"));
+			Settings(port, port, true);
+			UIPanel progress = Download();
+			TestSetup.Until(() => UIApplication.Get("YesNoWindow") != null, 5000, 1);
+			File.Copy(Path.Combine(folder, "download/base/text.1.unity3d"), Path.Combine(folder, "download/base/z"));
+			Menu.Answer(true);
+			TestSetup.Until(() => (progress["now"] as UILabel).Text == "2", 5000, 1);
+		}
+
+		[Fact]
 		public void DownloadSmapScreenQuitsOnMaintenance() {
 			File.WriteAllText(Path.Combine(folder, "maintenance"), "");
 			Settings(port, port, true);

@@ -27,7 +27,7 @@ namespace Tests.Game {
 			MainResource.Data(Stage(2, 1, 3), Stage(3, 1, 4), Stage(9, 3, 10), Stage(13, 4, 14), Stage(14, 5, 15));
 			MainResource.Items("item", MainResource.Row<ItemData>("unique", "Treasurerader", "isItem", true, "displayName", "treasurerader", "itemCategory", "Normal"));
 			MainResource.Tagged<BattleRef>("battle_res", "encountData", MainResource.Asset<SerializeEncountData>("datas", new[] {
-				Encount("stage02_field01", "a"), Encount("stage02_field01", "b"), Encount("stage09_field01", "c"), Encount("stage02_field01_sboss_01", "d") }));
+				Encount("stage02_field01", "a"), Encount("stage02_field01", "b"), Encount("stage09_field01", "c"), Encount("stage02_field01_sboss_01", "d"), Encount("stage01_field01_sboss_01", "e") }));
 			MainResource.EmptySaveSections();
 		}
 
@@ -209,6 +209,24 @@ namespace Tests.Game {
 		}
 
 		[Fact]
+		public void TheFirstBattleIsFollowedByTheGrowTutorialOnceTheFieldHasFadedIn() {
+			FieldWorld.Skip();
+			Variables.Activate(1);
+			MainResource.Items("skill");
+			Party.Add(StatusName.Goku);
+			FieldWorld.Map(new[] { 1, 1, 1, 10, 6, 10, 11, 6, 11, 12, 6, 12, 13, 6, 13 }, new[] { 2, 1, 4 });
+			FieldScreen field = FieldWorld.Enter("s1_field0");
+			FieldWorld.Tap(field, 2, 1, 2);
+			TestSetup.Until(() => field.Next is BattleScreen && field.Next.Status == UIScreen.ScreenStatus.Update);
+
+			field.Next.PrevLevel();
+			TestSetup.Until(() => field.Next is GrowScreen && field.Next.Status == UIScreen.ScreenStatus.Update);
+			Assert.False(Variables.Instance.global.tutorial0);
+			field.Next.PrevLevel();
+			TestSetup.Until(() => Variables.Instance.global.tutorial0);
+		}
+
+		[Fact]
 		public void BackWithTheInventionPendingBulmaWaitsAndHerEventRuns() {
 			FieldWorld.Skip();
 			FieldScreen field = FieldWorld.BackToS3Field0();
@@ -243,6 +261,7 @@ namespace Tests.Game {
 			Assert.Equal(at, loaded.Player.TilePosition);
 			Assert.Null(FieldWorld.At(loaded, 1, 3));
 			Assert.Equal("open", FieldWorld.At(loaded, 3, 3).CharaSprite.Sprite.Animation.name);
+			Assert.Equal(1, FieldWorld.At(loaded, 3, 3).CharaSprite.PlayCount);
 			Assert.Same(FieldWorld.At(loaded, 3, 3), FieldWorld.Field(loaded, "treasure9_0"));
 			Assert.Same(FieldWorld.At(loaded, 12, 6), FieldWorld.Field(loaded, "enemy0"));
 
@@ -251,6 +270,24 @@ namespace Tests.Game {
 			Assert.Null(FieldWorld.At(again, 1, 3));
 			Assert.NotNull(FieldWorld.At(again, 5, 6));
 			Assert.Equal("open", FieldWorld.At(again, 3, 3).CharaSprite.Sprite.Animation.name);
+		}
+
+		[Fact]
+		public void AfterTheMenuTheSaveHoldsTheBGMPlayingNow() {
+			SoundPlayer.Enable = true;
+			FieldWorld.Map(new[] { 1, 1, 1 }, new int[0]);
+			FieldScreen field = FieldWorld.Enter("s2_field");
+			StandIn.Key(KeyCode.Escape);
+			TestSetup.Until(() => field.Next is MenuScreen && field.Next.Status == UIScreen.ScreenStatus.Update);
+			field.Next.PrevLevel();
+			TestSetup.Until(() => field.ActiveMenu && field.Status == UIScreen.ScreenStatus.Update);
+
+			// A map event switches the BGM and saves.
+			SoundPlayer.PlayBGM("Sounds/bgm/b_town");
+			SaveData.Write(true);
+			System.IO.BinaryReader saved = new System.IO.BinaryReader(new System.IO.MemoryStream(SaveData.FieldBuffer));
+			Assert.Equal("s2_field", saved.ReadString());
+			Assert.Equal("Sounds/bgm/b_town", saved.ReadString());
 		}
 	}
 

@@ -116,6 +116,7 @@ namespace Tests.Game {
 				TestSetup.Frames(1);
 				long period = GameSettings.SleepHours * 3600L;
 				WriteTime(UnixTime.UnixTimeSeconds - period * 5 / 2);
+				SaveData.Write(false);
 				BonusPointTimer.StartBonusTimer();
 				BonusPointTimer.StartBonusTimer();
 				TestSetup.Frames(150);
@@ -125,6 +126,9 @@ namespace Tests.Game {
 				Assert.True(CydetecFile.Read(BonusPointTimer.SaveFile, out time));
 				Assert.InRange(BitConverter.ToInt64(time, 0), UnixTime.UnixTimeSeconds - 5, UnixTime.UnixTimeSeconds);
 				Assert.InRange((AndroidNotification.Scheduled["sleep"].Key - DateTime.Now).TotalSeconds, period - 10, period);
+				// The grant is saved with its time: loading the save (as Continue does) keeps it.
+				SaveData.Read();
+				Assert.Equal(point + GameSettings.SleepPoint, Party.Get(StatusName.Goku).Point);
 			} finally {
 				BonusPointTimer.PointUpdated -= count;
 			}

@@ -35,6 +35,35 @@ namespace Tests.Game {
 		}
 
 		[Fact]
+		public void TheTitleAsksBeforeQuittingAndTheChapterBeforeReplacingTheFieldSave() {
+			UIScreen logo = new GameObject("LogoScreen").AddComponent<UIScreen>(), title = TitleScreen.CreateScreen();
+			UIApplication.Add(logo);
+			TestSetup.Frames(2);
+			logo.NextLevel(title);
+			UIView[] bg = MainResource.Views("bg");
+			MainResource.Scene("title", bg).UserInteraction = true;
+			TestSetup.Frames(40);
+			StandIn.Key(KeyCode.Escape);
+			TestSetup.Frames(1);
+			Assert.Equal("アプリを終了しますか？", Menu.Answer(false));
+			Assert.True(title.UserInteraction);
+
+			// With a field save, choosing a chapter asks whether to restart it or continue.
+			typeof(SaveData).GetProperty("FieldBuffer").SetValue(null, new byte[] { 1 });
+			MainResource.Scene("menu_button", MainResource.Views("help menu record"));
+			UIView[] chapter = MainResource.Views("chapters{1{on}} continue buruma tab{back invention}");
+			MainResource.Scene("chapter", chapter);
+			MainResource.Click(bg[0]);
+			TestSetup.Frames(40);
+			MainResource.Click(chapter[0]["1"]["on"]);
+			UIView[] dialog = MainResource.Views("#label button_yes button_no button_continue bg");
+			MainResource.Scene("dialog_chapter", dialog);
+			TestSetup.Frames(30);
+			Assert.Equal("中断したデータがあります。どうしますか？", ((UILabel)dialog[0]).Text);
+			SaveData.ClearFieldBuffer();
+		}
+
+		[Fact]
 		public void VersionChangesWhenTheStoredOneDiffers() {
 			CydetecFile.WriteObfuscation("version.bin", "0.0.0.0");
 			Assert.True(VersionInfo.IsVersionChanged());
