@@ -45,7 +45,7 @@ namespace Tests.Game {
 			TestSetup.Frames(40);
 			StandIn.Key(KeyCode.Escape);
 			TestSetup.Frames(1);
-			Assert.Equal("アプリを終了しますか？", Menu.Answer(false));
+			Assert.Equal(TextResources.GetString("window", "quit"), Menu.Answer(false));
 			Assert.True(title.UserInteraction);
 
 			// With a field save, choosing a chapter asks whether to restart it or continue.
@@ -59,7 +59,7 @@ namespace Tests.Game {
 			UIView[] dialog = MainResource.Views("#label button_yes button_no button_continue bg");
 			MainResource.Scene("dialog_chapter", dialog);
 			TestSetup.Frames(30);
-			Assert.Equal("中断したデータがあります。どうしますか？", ((UILabel)dialog[0]).Text);
+			Assert.Equal(TextResources.GetString("window", "continue"), ((UILabel)dialog[0]).Text);
 			SaveData.ClearFieldBuffer();
 		}
 
