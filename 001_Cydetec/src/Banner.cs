@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using Cydetec;
 
 /// <summary>
@@ -180,16 +181,16 @@ public class Banner : MonoBehaviour
 			var data = new BannerData();
 			data.image = param[0].Trim();
 			data.link = param[1].Trim();
-			data.x = float.Parse(param[2].Trim());
-			data.y = float.Parse(param[3].Trim());
-			data.z = float.Parse(param[4].Trim());
+			data.x = float.Parse(param[2].Trim(), CultureInfo.InvariantCulture);
+			data.y = float.Parse(param[3].Trim(), CultureInfo.InvariantCulture);
+			data.z = float.Parse(param[4].Trim(), CultureInfo.InvariantCulture);
 			// The anchor is compared untrimmed. With "bottom", y is measured up from the bottom
 			// edge as VirtualScreen.Height minus y.
 			if(param[5] == "bottom") data.y = VirtualScreen.Height - data.y;
-			// Dates are parsed as "yyyy/M/d" with the current culture, so single-digit months and
+			// Dates are parsed as "yyyy/M/d" with the invariant culture, so single-digit months and
 			// days are accepted.
-			data.start = UnixTime.ToUnixTimeDays(DateTime.ParseExact(param[6].Trim(), "yyyy/M/d", null));
-			data.end = UnixTime.ToUnixTimeDays(DateTime.ParseExact(param[7].Trim(), "yyyy/M/d", null));
+			data.start = UnixTime.ToUnixTimeDays(DateTime.ParseExact(param[6].Trim(), "yyyy/M/d", CultureInfo.InvariantCulture));
+			data.end = UnixTime.ToUnixTimeDays(DateTime.ParseExact(param[7].Trim(), "yyyy/M/d", CultureInfo.InvariantCulture));
 			
 			this.Banners.Add(data);
 		}
