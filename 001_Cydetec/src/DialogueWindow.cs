@@ -176,6 +176,10 @@ public class DialogueWindow : UIView
     {
         // タップ受付を一端停止
         UserInteraction = false;
+        if (PageSprite != null)
+        {
+            PageSprite.Active = false;
+        }
         if (Dialogue.HasNext)
         {
             // フェードアウト
