@@ -211,9 +211,10 @@ public class FieldCharacter : UIView
 		}
 		LastPosition = new Vector2 (tx, ty);
 		// If a step is still tweening, the search starts from the tile being entered so the new
-		// route continues from there without a jump.
-		Routes = IsTransition ? Astar.Search (Collider, (int)NextPosition.x, (int)NextPosition.y, tx, ty, Data.AstarRange) : Astar.Search (Collider, TileX, TileY, tx, ty, Data.AstarRange);
-		if (Routes.Length > 0) {
+		// route continues from there without a jump. An empty search keeps the route being walked.
+		var routes = IsTransition ? Astar.Search (Collider, (int)NextPosition.x, (int)NextPosition.y, tx, ty, Data.AstarRange) : Astar.Search (Collider, TileX, TileY, tx, ty, Data.AstarRange);
+		if (routes.Length > 0) {
+			Routes = routes;
 			StopAllCoroutines ();
 			StartCoroutine (StartMove (Data.MoveSpeed));
 			return true;
@@ -284,6 +285,9 @@ public class FieldCharacter : UIView
 
 		EnableCollider = backupCollider;
 		list.Sort ();
+		if (list.Count == 0) {
+			yield break;
+		}
 		// list[0] is only valid when at least one neighbouring tile of the target is free.
 		var nearest = list[0].Direction.Apply (target.TilePosition);
 		yield return Move ((int)nearest.x, (int)nearest.y, time, range);
