@@ -367,6 +367,6 @@ public class ItemData
 	
 	public bool IsCondition()
 	{
-		return conditions.Count() > 0;
+		return Conditions.Count() > 0;
 	}
 }
