@@ -73,7 +73,7 @@ public class ScrollView : UIPanel
         ItemPanel.Y = Mathf.Clamp(ItemPanel.Y, ScrollMinY, 0);
         if (Bar != null)
         {
-            Bar.SetScrollPosition(ItemPanel.Y / ScrollMinY);
+            Bar.SetScrollPosition(ScrollMinY < 0 ? ItemPanel.Y / ScrollMinY : 0);
         }
         return (ItemPanel.Y == 0 || ItemPanel.Y == ScrollMinY);
     }
@@ -81,8 +81,8 @@ public class ScrollView : UIPanel
     private void UpdateScrollMin()
     {
         // Negative when the content is taller than the view; if it is shorter, the value is
-        // positive and the clamp range collapses.
-        ScrollMinY = -(ItemPanel.ViewRect.height - this.Height);
+        // held at zero so the content stays at its origin.
+        ScrollMinY = Mathf.Min(0, -(ItemPanel.ViewRect.height - this.Height));
     }
 
     private void OnSceneLoaded(UIPanel panel, float width, float height, bool isClip)
