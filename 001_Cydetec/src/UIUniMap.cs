@@ -217,7 +217,7 @@ public class UIUniMap : UIView {
     protected override void OnClicked(Vector2 v, bool hit) {
         // Truncation toward zero maps both -0.5 and 0.5 tiles to tile 0, so clicks just left of or
         // below the origin report tile 0, not -1.
-        if (TileClicked != null)
+        if (hit && TileClicked != null)
             TileClicked(this, (int)(v.x / TileSize.x), (int)(v.y / TileSize.y));
     }
 
