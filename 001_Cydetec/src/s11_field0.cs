@@ -406,6 +406,7 @@ public class s11_field0 : FieldScript {
     public IEnumerator Fight2() {
         yield return Effect.FadeOut(0F, 0F, 0F, 1F, 0.5F);
         yield return SetCameraPoint( 2, 0F );
+        goku.Visible = false;
         SetCharacter(CharacterName.Jackie_chun, 5, CharacterName.Goku, 6);
         yield return Effect.FadeIn(0.5F, 0.5F);
         yield return Dialogue("jacky7-2", player0, Face.NormalL);
