@@ -399,8 +399,9 @@ public class s19_field0 : FieldScript
 		// Bail out unless goku ended orthogonally adjacent to the box (Manhattan distance 1 or
 		// less); a blocked approach leaves the box unsearched.
 		if(Mathf.Abs(goku.TileX - Target.TileX) + Mathf.Abs(goku.TileY - Target.TileY) > 1) yield break;
-		// Rolled before the already-searched check, so an exhausted box still makes this roll and
-		// can still bump sensui_count.
+		if(stage19.box[Target.EventIndex]) yield break;		//終わってたら放置
+		// Rolled after the already-searched check, so an exhausted box makes no roll and
+		// cannot bump sensui_count.
 		int random = Cydetec.Random.GetIntAbs(100);
 		
 		//以下アイテム判定
@@ -420,9 +421,6 @@ public class s19_field0 : FieldScript
 		else if(random < 35) 		name = ItemName.Grenade;		//5			
 		else if(random < 45) 		surprise = true;				//10 残りは何もなし
 	  
-		// Checked after the roll on purpose or not, the Sensui branch has already run by here, so
-		// revisiting a finished box can raise sensui_count without giving the item.
-		if(stage19.box[Target.EventIndex]) yield break;		//終わってたら放置
 		
 		if(name != ItemName.None)
 		{
