@@ -81,7 +81,7 @@ public class s1_house : FieldScript {
 			goku.Dir = Direction.Right;
 			
 			// まったく 待たせるワネ
-			Dialogue( "start2", bulma, Face.NormalR );
+			yield return Dialogue( "start2", bulma, Face.NormalR );
 			
 			// 起きたわね しばらく見ないうちにずいぶん たるんじゃったわね
 			yield return Dialogue( "start4", bulma, Face.NormalR );
