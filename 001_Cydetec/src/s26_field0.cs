@@ -42,6 +42,16 @@ public class s26_field0 : FieldScript {
 				Character(CharacterName.Rock, i + 30, Direction.Down, i + 30);
 			}
 		}
+		// Food left uneaten after the boss is spawned again, one object per remaining count.
+		if (stage26.yajirobe) {
+			for (int i = stage26.num_eat; i < 6; i++) {
+				if (i < 3) {
+					Character(CharacterName.Saaberutaiga, 40 + i, i == 2 ? Direction.Left : Direction.Right, 40);
+				} else {
+					Character(CharacterName.Kinoko0, 47 + i, Direction.Right, 50);
+				}
+			}
+		}
 	
 		if (!stage26.init) {
 			SoundPlayer.PlayBGM("Sounds/bgm/b_dungeon");
@@ -253,8 +263,8 @@ public class s26_field0 : FieldScript {
 			// The eat counter starts at zero when the tigers and mushrooms are spawned, so it
 			// ranges 0..6 over the six food objects.
 			stage26.num_eat = 0;
-			// Food is spawned only here, in the same run as the boss, and Event0 does not spawn it
-			// again.
+			// Food is first spawned here, in the same run as the boss; Event0 spawns what is left
+			// on later loads.
 			SetBooty();
 
 		}
