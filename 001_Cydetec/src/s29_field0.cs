@@ -73,6 +73,12 @@ public class s29_field0 : FieldScript {
 			yield return Dialogue("narration1-0", false, false);
 			stage29.init = true;
 			SaveData.Write(true);
+		}else if(stage29.drum && !stage29.drum2){
+			// Entered again after the first Drum scene: the rematch is placed again.
+			ten = Character(CharacterName.Tenshinhan, 2, Direction.Left, -1);
+			ten.RemoveSelf();
+			drum = Character(CharacterName.Doramu, 2, Direction.Left, 10);
+			drum2 = Character(CharacterName.Doramu, 14, Direction.Left, 11);
 		}
 	}
 
