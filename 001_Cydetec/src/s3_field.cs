@@ -41,6 +41,12 @@ public class s3_field : FieldScript {
 			Character(CharacterName.Rock, 15, Direction.Down, 41);
 		}
 
+		if (stage3.arrival && !stage3.field_uron1) {
+			uron = Character(CharacterName.Uron_usi, 4, Direction.Right, 10);
+		} else if (stage3.field_uron1) {
+			uron = Character(CharacterName.Uron, 6, Direction.Right, 12);
+		}
+
 		// Random battles are switched on by default on entry; Event7 and Event8 switch them on and
 		// off on the map's own event tiles.
 		FieldEncount.Set("stage03_field01", 1);
@@ -229,7 +235,7 @@ public class s3_field : FieldScript {
 		    yield return Effect.FadeIn(0.5f, 0.5f);
 		    yield return Wait(0.5f);
 
-		    // This relies on the uron field set at the end of Event9 in the same field session;
+		    // This relies on the uron field set at the end of Event9 or on map entry in Event0;
 		    // Event10 never creates it itself.
 		    yield return Dialogue("event10-0", uron);
 		    yield return Dialogue("event10-1", goku, Face.AngryR);
