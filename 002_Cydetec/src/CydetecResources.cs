@@ -112,6 +112,10 @@ namespace Cydetec
 					}
 					onFinish(req.error);
 				}
+				else if(req.assetBundle == null)
+				{
+					onFinish("AssetBundle is null[" + url + "]");
+				}
 				else
 				{
 					// WWWから取得したAssetBundleを辞書にキャッシュ
