@@ -252,7 +252,7 @@ namespace Cydetec
 				if(s[0].Trim().ToLower() == "easing") { // enum
 					list.Add(s[1]);
 				} else { // float
-					list.Add(float.Parse(s[1]));
+					list.Add(float.Parse(s[1], System.Globalization.CultureInfo.InvariantCulture));
 				}
 			}
 			
