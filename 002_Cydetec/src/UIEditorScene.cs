@@ -35,10 +35,11 @@ namespace Cydetec
 			panel.UserInteraction = UserInteraction;
 			panel.MediaPlayer = MediaPlayer;
 			
-			// Each pass must move child 0 out of this transform; a child with no UIView is never
-			// reparented and keeps this loop running.
-			while(transform.childCount > 0) {
-				var child = transform.GetChild(0).GetComponent<UIView>();
+			// Each pass moves the child at index i out of this transform; a child with no UIView is
+			// never reparented and is skipped.
+			int i = 0;
+			while(transform.childCount > i) {
+				var child = transform.GetChild(i).GetComponent<UIView>();
 				if(child != null) {
 					panel.Add(child, false);
 					// Toggle buttons are also registered in their group so the panel can manage
@@ -47,6 +48,8 @@ namespace Cydetec
 						var toggle = child as UIToggleButton;
 						panel.AddButtonGroup(toggle, toggle.ButtonGroup);
 					}
+				} else {
+					i++;
 				}
 			}
 		}
