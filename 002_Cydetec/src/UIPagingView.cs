@@ -150,10 +150,9 @@ namespace Cydetec
                 viewers[i].X = viewers[i - 1].X;
             }
             viewers.Remove(view);
-            // Pages after or at the removed index move down by one, so the current page index
-            // follows the page that now holds the slot. Removing page 0 while on page 0 leaves
-            // NowPage at -1.
-            if (NowPage >= index)
+            // The shown slot keeps its X, so NowPage already names the page that now holds it.
+            // Removing the shown last page steps back one page.
+            if (NowPage > 0 && NowPage == viewers.Count)
                 NowPage--;
         }
 
