@@ -184,7 +184,8 @@ namespace Cydetec {
 				this.itemView.Remove(view);
 				this.MoveMax = Mathf.Max(this.MoveMin, this.itemView.ViewRect.height - this.MoveMin - this.Height);
 				this.ScrollEnable = this.itemView.ViewRect.height > this.Height;
-				this.itemView.Y = 0.0f;
+				this.itemView.Y = this.MoveMin;
+				this.SetScrollBarPosition(this);
 			}
 			base.Remove (view);
 		}
