@@ -25,6 +25,19 @@ namespace Tests.Framework {
 			Assert.Equal(8, Camera2D.GetEmptyLayer());
 		}
 
+		[Fact]
+		public void APanelFromASceneTakesItsViewsAndLeavesOtherObjects() {
+			UIEditorScene scene = new GameObject("menu").AddComponent<UIEditorScene>();
+			new GameObject("light").transform.parent = scene.transform;
+			UIView button = UICollider.CreateBoxCollierView(100, 100, 0, 50, 50);
+			button.name = "button";
+			button.transform.parent = scene.transform;
+			UIPanel loaded = null;
+			UIApplication.Add(UIPanel.CreatePanelFromScene("menu", p => loaded = p));
+			TestSetup.Until(() => loaded != null);
+			Assert.Same(button, loaded["button"]);
+		}
+
 		static string Shown(UITimer timer) {
 			return string.Concat(timer.GetComponentsInChildren<Image>().Select(i => (int)(i.Atlas.x / 10)));
 		}

@@ -235,6 +235,35 @@ namespace Tests.Game {
 			FieldWorld.Tap(field, 2, 1, 2);
 			TestSetup.Until(() => field.ActiveMenu && field.Player.TilePosition == new Vector2(1, 2));
 		}
+
+		[Fact]
+		public void BackAfterTheArrivalUronWaitsForHisFight() {
+			Variables.Activate(3);
+			Variables.Instance.stage3.arrival = true;
+			int[] points = { 1, 1, 1, 3, 1, 4, 14, 6, 63 };
+			for (int i = 8; i < 16; i++) {
+				points = points.Concat(new[] { i - 5, 5, i }).ToArray();
+			}
+			FieldWorld.Map(points, null);
+			FieldScreen field = FieldWorld.Enter("s3_field");
+			FieldCharacter uron = FieldWorld.At(field, 3, 1);
+			Assert.Equal(10, uron.EventIndex);
+			Assert.Same(uron, FieldWorld.Field(field, "uron"));
+		}
+
+		[Fact]
+		public void BackAfterTheBossTheFoodLeftIsPlacedAgain() {
+			Variables.Activate(26);
+			// The rocks are broken and the vines cut, so only the chests and the food stand.
+			Variables.Instance.stage26.init = Variables.Instance.stage26.yajirobe = Variables.Instance.stage26.removeivy = true;
+			Variables.Instance.stage26.rocks = Enumerable.Repeat(true, 9).ToArray();
+			Variables.Instance.stage26.num_eat = 2;
+			int[] numbers = { 1, 40, 41, 42, 50, 51, 52, 61, 62 };
+			FieldWorld.Map(numbers.SelectMany((n, i) => new[] { i, 1, n }).ToArray(), null);
+			FieldScreen field = FieldWorld.Enter("s26_field0");
+			// Two of the six eaten: one tiger and the three mushrooms are left.
+			Assert.Equal(new[] { 40, 50, 50, 50 }, field.LayerPanel.Characters.Select(c => c.EventIndex).Where(e => e == 40 || e == 50));
+		}
 	}
 
 	public class FieldSaveTests : FieldTest {
@@ -343,6 +372,22 @@ namespace Tests.Game {
 			TestSetup.Until(() => label.Text == "d<color=#ff0000>e</color>");
 			Ui.Tap(320, 480);
 			Assert.True(finished);
+		}
+
+		[Fact]
+		public void ATapWhileAPageTypesIsIgnored() {
+			UILabel label = FieldWorld.MessageScene();
+			DialogueWindow window = DialogueWindow.CreateDialogueWindow("win_message", "a<page/>b<wait=0.5/>c");
+			bool finished = false;
+			window.Finished += w => finished = true;
+			UIApplication.Add(window);
+
+			TestSetup.Until(() => label.Text == "a");
+			Ui.Tap(320, 480);
+			TestSetup.Until(() => label.Text == "b");
+			Ui.Tap(320, 480);
+			TestSetup.Until(() => label.Text == "bc");
+			Assert.False(finished);
 		}
 	}
 
