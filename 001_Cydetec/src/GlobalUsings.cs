@@ -1,4 +1,3 @@
-// Names the game's files use for types that stand under another name
-global using CydetecScript = Cydetec.QuariRel;
+// Framework types that the game's files name without their namespace or enclosing class
 global using StatusName = Cydetec.StatusName;
 global using ScreenStatus = Cydetec.UIScreen.ScreenStatus;

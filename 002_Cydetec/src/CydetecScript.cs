@@ -5,7 +5,7 @@ using System.Collections;
 
 namespace Cydetec
 {    
-	public class QuariRel : CydetecBehaviour
+	public class CydetecScript : CydetecBehaviour
 	{
 		List<CoroutineClass> coroutines = new List<CoroutineClass>();
 		public int Count { get { return coroutines.Count; } }
