@@ -5,10 +5,11 @@ namespace Cydetec
 {
     /// <summary>
     /// Names the easing curves so they can be picked by a serialized value.
+    /// Linear is 0; every other entry is an In, Out or InOut curve.
     /// </summary>
     public enum EasingFunc
     {
-        Linear,
+        Linear = 0,
         InExpo,
         OutExpo,
         InOutExpo,
