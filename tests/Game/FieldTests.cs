@@ -359,9 +359,9 @@ namespace Tests.Game {
 
 	public class FieldDialogueTests : FieldTest {
 		[Fact]
-		public void PagesEndingInANewlineOrATagTypeToTheirEnd() {
+		public void PagesEndingInANewlineOrATagTypeToTheirEndAndATapWhileTypingIsIgnored() {
 			UILabel label = FieldWorld.MessageScene();
-			DialogueWindow window = DialogueWindow.CreateDialogueWindow("win_message", "ab<wait=0.2/>c\n<page/>d<color=#ff0000>e</color>");
+			DialogueWindow window = DialogueWindow.CreateDialogueWindow("win_message", "ab<wait=0.2/>c\n<page/>d<wait=0.2/><color=#ff0000>e</color>");
 			bool finished = false;
 			window.Finished += w => finished = true;
 			UIApplication.Add(window);
@@ -369,25 +369,12 @@ namespace Tests.Game {
 			TestSetup.Until(() => label.Text == "ab");
 			TestSetup.Until(() => label.Text == "abc\n");
 			Ui.Tap(320, 480);
+			TestSetup.Until(() => label.Text == "d");
+			Ui.Tap(320, 480);
 			TestSetup.Until(() => label.Text == "d<color=#ff0000>e</color>");
+			Assert.False(finished);
 			Ui.Tap(320, 480);
 			Assert.True(finished);
-		}
-
-		[Fact]
-		public void ATapWhileAPageTypesIsIgnored() {
-			UILabel label = FieldWorld.MessageScene();
-			DialogueWindow window = DialogueWindow.CreateDialogueWindow("win_message", "a<page/>b<wait=0.5/>c");
-			bool finished = false;
-			window.Finished += w => finished = true;
-			UIApplication.Add(window);
-
-			TestSetup.Until(() => label.Text == "a");
-			Ui.Tap(320, 480);
-			TestSetup.Until(() => label.Text == "b");
-			Ui.Tap(320, 480);
-			TestSetup.Until(() => label.Text == "bc");
-			Assert.False(finished);
 		}
 	}
 
