@@ -86,7 +86,7 @@ public class Achievement
 	}
 	/// <summary>
 	/// Entries are matched by Index rather than by position; achievements absent from the save keep
-	/// their current Number.
+	/// their current Number, and saved entries the data no longer has are skipped.
 	/// </summary>
 	public static void Read(BinaryReader br)
 	{
@@ -94,7 +94,8 @@ public class Achievement
 		for (int i = 0; i < count; i++) {
 			string index = br.ReadString();
 			Achievement achieve = Array.Find(Achievements, a => a.Index == index);
-			achieve.Number = br.ReadInt32();
+			int number = br.ReadInt32();
+			if (achieve != null) achieve.Number = number;
 		}
 	}
 	#endregion

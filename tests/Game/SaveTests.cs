@@ -68,6 +68,12 @@ namespace Tests.Game {
 			Assert.True(GameFunction.IsUnlocked(Function.Invention));
 			Assert.Equal(field, SaveData.FieldBuffer);
 			Assert.True(SaveData.ExistsField);
+
+			// Data without the saved achievement: its entry is skipped and the rest still loads.
+			Set(Achievement.ToArray().Single(), "index", "2");
+			Party.Zenny = 0;
+			SaveData.Read();
+			Assert.Equal(500, Party.Zenny);
 		}
 
 		[Fact]
