@@ -68,9 +68,11 @@ public class FieldScriptReader {
 							characters.Add(script.Field.LayerPanel.GetCharacter(br.ReadInt32()));
 						}
 						val = characters;
+					} else {
+						continue;
 					}
-					// Records naming a field that no longer exists are skipped; unknown types set
-					// the field to null.
+					// Records naming a field that no longer exists are skipped, as are records of
+					// other types, which carry no value; those fields keep their current value.
 					FieldInfo info = Array.Find(fields, f => f.Name == name);
 					if (info != null) {
 						info.SetValue(script, val);
