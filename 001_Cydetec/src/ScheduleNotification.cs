@@ -15,8 +15,19 @@ public abstract class ScheduleNotification
         {
             if (instance == null)
             {
-                // This is always the Android implementation, created on first use.
-                instance = new ScheduleNotificationAndroid();
+                // The platform's implementation, created on first use.
+                if (Application.isEditor)
+                {
+                    instance = new ScheduleNotificationEditor();
+                }
+                else if (Application.platform == RuntimePlatform.IPhonePlayer)
+                {
+                    instance = new ScheduleNotificationiOS();
+                }
+                else
+                {
+                    instance = new ScheduleNotificationAndroid();
+                }
             }
             return instance;
         }
