@@ -14,9 +14,8 @@ namespace Cydetec
 	public class CydetecResources : MonoBehaviour
 	{
 		/// <summary>
-		/// Keyed by download URL. Entries are added only by a successful download and removed only
-		/// by the UnloadAssetsBundle methods. Dictionary.Add throws if the same URL is downloaded
-		/// again while it is still held here.
+		/// Keyed by download URL. Entries are added only by a successful download, which replaces
+		/// the bundle held for the same URL, and removed only by the UnloadAssetsBundle methods.
 		/// </summary>
 		private static Dictionary<string, AssetBundle> bundles;
 		private static CydetecResources instance;
@@ -118,6 +117,8 @@ namespace Cydetec
 				}
 				else
 				{
+					// A bundle still held for this URL is unloaded and replaced.
+					UnloadAssetsBundle(url);
 					// WWWから取得したAssetBundleを辞書にキャッシュ
 					bundles.Add(url, req.assetBundle);
 					// A null message means success. onFinish is called without a null check, so

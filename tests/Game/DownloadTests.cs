@@ -86,6 +86,14 @@ namespace Tests.Game {
 			Assert.Equal("1", (progress["now"] as UILabel).Text);
 			Assert.Null(Resources.Load("strings/stage_names"));
 			Assert.StartsWith("1:", (CydetecResources.Load("strings/stage_names") as TextAsset).text);
+
+			// The same bundle again replaces the one held.
+			string finished = null;
+			DownloadData data = DownloadData.GetDownloads()[0];
+			CydetecResources.DownloadAssetBundle(data.Url, data.Version, e => finished = e ?? "", null);
+			TestSetup.Until(() => finished != null, 5000, 1);
+			Assert.Equal("", finished);
+			Assert.True(Loaded());
 		}
 
 		[Fact]
