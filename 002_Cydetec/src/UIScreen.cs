@@ -207,10 +207,10 @@ namespace Cydetec {
 				camera.clearFlags = CameraClearFlags.Nothing;
 				Status = state;
 				UIView effect = SetFadeEffect(state, delay, time, delegate() {
-					// The switch runs first, then the status returns to Update (a connected screen
-					// stays Closed), then the fade camera is destroyed.
-					changed();
+					// The status returns to Update first (a connected screen stays Closed), so the
+					// switch may start the next fade; then the fade camera is destroyed.
 					if (state != ScreenStatus.Closed) this.Status = ScreenStatus.Update;
+					changed();
 					camera.Destroy();
 				} );
 				effect.SetCameraWithChildren(camera, layer);

@@ -9,7 +9,11 @@ namespace Tests.Framework {
 
 		class LogScreen : UIScreen {
 			protected override void InitScreen() { log.Add(name + " init"); }
-			protected override void StartScreen() { log.Add(name + " start"); }
+			public UIScreen next;
+			protected override void StartScreen() {
+				log.Add(name + " start");
+				if (next != null) NextLevel(next);
+			}
 			protected override void SuspendScreen() { log.Add(name + " suspend"); }
 			protected override void ResumeScreen() { log.Add(name + " resume"); }
 			protected override void RestartScreen() { log.Add(name + " restart"); }
@@ -60,6 +64,15 @@ namespace Tests.Framework {
 			TestSetup.Frames(Fades);
 			Assert.Equal(new[] { "A exit", "C init", "C start", "C exit", "D init", "D start" }, log);
 			Assert.True(a == null && c == null);
+			Assert.True(InputDevice.Enabled);
+
+			// A screen may go on as soon as it has started.
+			log.Clear();
+			LogScreen e = Create("E");
+			e.next = Create("F");
+			d.NextLevel(e);
+			TestSetup.Frames(Fades * 2);
+			Assert.Equal(new[] { "D exit", "E init", "E start", "E exit", "F init", "F start" }, log);
 			Assert.True(InputDevice.Enabled);
 		}
 
